@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Telerik.WinControls;
-using Telerik.WinControls.Data;
-using Telerik.WinControls.Export;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.UI.Docking;
-using Telerik.WinControls.UI.Docking.Palettes;
 using BLSoft;
 using sm = System.Windows.Forms;
 using MySql.Data;
@@ -22,32 +18,6 @@ namespace dummyReader
 {
     public partial class FormMain : sm.Form
     {
-        private string instanceName { get; set; }
-        private int officeID;
-        private int officePartiID;
-        private string feedURL;
-        private string regionKey;
-        private string muniKey;
-
-        private Dictionary<int, Dictionary<int, Party>> partyIDs; //<regionID, <partyID, party>>
-        private Dictionary<int, Dictionary<int, Party>> muniPartyIDs; //<muniID, <partyID, party>>
-        private Dictionary<int, Dictionary<int, Area>> valgstedAreaIDs; //<regionID, <valgstedID, Area>>
-        private Dictionary<int, Dictionary<int, Area>> muniAreaIDs; //<regionID, <muniID, Area>>
-        private Dictionary<int, Dictionary<int, Dictionary<int, Candidate>>> muniCandidateIDs; //<region, <muniID, <candidateID, Candidate>>>
-
-        private Dictionary<string, int> currentAreaIDs; //<areaName, areaID>
-        private Dictionary<int, Dictionary<int, int>> currentPartyIDs;
-        private Dictionary<int, int> currentMuniCandidateIDs;
-        private Dictionary<int, Dictionary<int, int>> currentSummaryCandidateIDs; //<regionID, <partyID, candidateID>>
-        private Dictionary<int, Dictionary<int, int>> currentMuniSummaryCandidateIDs;
-
-        private const string URL_MUNI_CANDIDATE_RESULTS = "{0}/v1/elections/proxy/{1}/resultat/kommune/{2}/kandidat";
-        private const string URL_MUNI_SUMMARY_RESULTS = "{0}/v1/elections/proxy/{1}/resultat/kommune/{2}";
-        private const string URL_MUNI_PARTI_RESULTS = "{0}/v1/elections/proxy/{1}/resultat/kommune/{2}/parti";
-
-        private const string URL_VALGSTEDER_SUMMARY_RESULTS = "{0}/v1/elections/proxy/{1}/resultat/valgsted/{2}";
-        private const string URL_VALGSTEDER_PARTI_RESULTS = "{0}/v1/elections/proxy/{1}/resultat/valgsted/{2}/parti";
-
         private void UpdateMuniEvent(MySqlConnection dbConn, MySqlCommand dbCommand, int regionID, int muniID, int eventID, Dictionary<int, Contest> currentContestIDs, Dictionary<int, Contest> currentContestIDs2)
         {
             int pollsReported = 0;

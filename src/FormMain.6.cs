@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.UI.Docking;
 using Telerik.WinControls;
 using BLSoft;
 using MySql.Data.MySqlClient;
@@ -676,15 +675,6 @@ namespace dummyReader
 
                 Cursor = Cursors.Default;
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
     }
 }

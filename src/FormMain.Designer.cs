@@ -28,6 +28,7 @@ namespace dummyReader
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormMain));
             this.groupBox3 = new System.Windows.Forms.GroupBox();
             this.textBoxMysqlPassword = new System.Windows.Forms.TextBox();
@@ -329,7 +330,7 @@ namespace dummyReader
             this.checkBoxUpdateMuniEvent.Size = new System.Drawing.Size(15, 14);
             this.checkBoxUpdateMuniEvent.TabIndex = 54;
             this.checkBoxUpdateMuniEvent.UseVisualStyleBackColor = true;
-            this.checkBoxUpdateMuniEvent.CheckedChanged += new System.EventHandler(this.checkBoxMuni_CheckedChanged);
+            this.checkBoxUpdateMuniEvent.CheckedChanged += new System.EventHandler(this.checkBoxUpdateMuniEvent_CheckedChanged);
             // 
             // checkBoxUpdateRegionEvent
             // 
@@ -341,7 +342,7 @@ namespace dummyReader
             this.checkBoxUpdateRegionEvent.Size = new System.Drawing.Size(15, 14);
             this.checkBoxUpdateRegionEvent.TabIndex = 53;
             this.checkBoxUpdateRegionEvent.UseVisualStyleBackColor = true;
-            this.checkBoxUpdateRegionEvent.CheckedChanged += new System.EventHandler(this.checkBoxRegionEvent_CheckedChanged);
+            this.checkBoxUpdateRegionEvent.CheckedChanged += new System.EventHandler(this.checkBoxUpdateRegionEvent_CheckedChanged);
             // 
             // textBoxMuniEvent
             // 
@@ -542,7 +543,7 @@ namespace dummyReader
             this.radButtonGetDBInfo.Size = new System.Drawing.Size(115, 24);
             this.radButtonGetDBInfo.TabIndex = 50;
             this.radButtonGetDBInfo.Text = "Get Databases Info";
-            this.radButtonGetDBInfo.Click += new System.EventHandler(this.buttonGetDBInfo_Click);
+            this.radButtonGetDBInfo.Click += new System.EventHandler(this.radButtonGetDBInfo_Click);
             ((Telerik.WinControls.Primitives.FillPrimitive)(this.radButtonGetDBInfo.GetChildAt(0).GetChildAt(0))).BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(211)))), ((int)(((byte)(230)))), ((int)(((byte)(253)))));
             // 
             // radButtonTestDBConnect
@@ -579,7 +580,6 @@ namespace dummyReader
             this.radPageSetup.Controls.Add(this.pictureBoxDBStatus);
             this.radPageSetup.Controls.Add(this.radButtonGetDBInfo);
             this.radPageSetup.Controls.Add(this.radButtonTestDBConnect);
-            this.radPageSetup.Enabled = false;
             this.radPageSetup.ItemSize = new System.Drawing.SizeF(87F, 28F);
             this.radPageSetup.Location = new System.Drawing.Point(10, 37);
             this.radPageSetup.Name = "radPageSetup";
@@ -789,7 +789,7 @@ namespace dummyReader
             this.radButtonReadNow.Size = new System.Drawing.Size(115, 24);
             this.radButtonReadNow.TabIndex = 51;
             this.radButtonReadNow.Text = "Start Reading Feed";
-            this.radButtonReadNow.Click += new System.EventHandler(this.button_Read_Click);
+            this.radButtonReadNow.Click += new System.EventHandler(this.buttonReadNow_Click);
             ((Telerik.WinControls.Primitives.FillPrimitive)(this.radButtonReadNow.GetChildAt(0).GetChildAt(0))).BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(212)))), ((int)(((byte)(233)))), ((int)(((byte)(253)))));
             // 
             // bgWorkerDatafeed
@@ -803,8 +803,8 @@ namespace dummyReader
             // 
             this.bgWorkerLoading.WorkerReportsProgress = true;
             this.bgWorkerLoading.WorkerSupportsCancellation = true;
-            this.bgWorkerLoading.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorkerLoading_DoWork);
-            this.bgWorkerLoading.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorkerLoading_RunWorkerCompleted);
+            this.bgWorkerLoading.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgWorkerLoading_DoWork);
+            this.bgWorkerLoading.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgWorkerLoading_RunWorkerCompleted);
             // 
             // imageListStatus
             // 
@@ -868,7 +868,6 @@ namespace dummyReader
             // 
             // timerUpdateAgentStatus
             // 
-            this.timerUpdateAgentStatus.Enabled = true;
             this.timerUpdateAgentStatus.Interval = 1000;
             this.timerUpdateAgentStatus.Tick += new System.EventHandler(this.timerUpdateAgentStatus_Tick);
             // 

@@ -152,6 +152,15 @@ namespace dummyReader
             InitializeComponent();
         }
 
+        /// <summary>With startMinimized the window opens minimized.</summary>
+        public FormMain(bool startMinimized) : this()
+        {
+            if (startMinimized)
+            {
+                WindowState = FormWindowState.Minimized;
+            }
+        }
+
         #region Form Methods
 
         private void FormMain_Load(object sender, EventArgs e)
@@ -604,6 +613,10 @@ namespace dummyReader
                 DBDisconnectGUI();
             }
             Cursor = Cursors.Default;
+        }
+
+        private void pageViewMain_ItemSelected(object sender, EventArgs e)
+        {
         }
 
         #endregion
