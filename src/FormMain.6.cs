@@ -630,6 +630,18 @@ namespace dummyReader
             agentStatus.HeartBeat(true, "Reader Active", 2);
         }
 
+        /// <summary>
+        /// The selected party row's name (column 0) is the Former Name that Update Party Name
+        /// renames.
+        /// </summary>
+        private void radGridParti_SelectionChanged(object sender, EventArgs e)
+        {
+            if (radGridParti.CurrentRow != null)
+            {
+                textBoxCurrentPartiName.Text = Convert.ToString(radGridParti.CurrentRow.Cells[0].Value);
+            }
+        }
+
         private void radButtonUpdatePartiName_Click(object sender, EventArgs e)
         {
             // Both boxes must be non-empty. Otherwise the button does nothing and the cursor is

@@ -30,6 +30,15 @@ namespace dummyReader
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormMain));
+            System.Windows.Forms.DataGridViewTextBoxColumn columnHovedstaden = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnMidtjylland = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnNordjylland = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnSjælland = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnSyddanmark = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnPartiName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnPartiColour = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnMuniName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            System.Windows.Forms.DataGridViewTextBoxColumn columnMuniRegion = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
             this.textBoxMysqlPassword = new System.Windows.Forms.TextBox();
             this.textBoxMysqlUserid = new System.Windows.Forms.TextBox();
@@ -76,6 +85,7 @@ namespace dummyReader
             this.radPageDatafeed = new Telerik.WinControls.UI.RadPageViewPage();
             this.radPageElection = new Telerik.WinControls.UI.RadPageViewPage();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
+            this.groupBox7 = new System.Windows.Forms.GroupBox();
             this.textBoxMuniValgstederEvent = new System.Windows.Forms.TextBox();
             this.textBoxRegionValgstederEvent = new System.Windows.Forms.TextBox();
             this.label14 = new System.Windows.Forms.Label();
@@ -125,6 +135,7 @@ namespace dummyReader
             this.radPageDatafeed.SuspendLayout();
             this.radPageElection.SuspendLayout();
             this.groupBox6.SuspendLayout();
+            this.groupBox7.SuspendLayout();
             this.radPageRun.SuspendLayout();
             this.radPageFilters.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.radGridSyddanmark)).BeginInit();
@@ -172,6 +183,7 @@ namespace dummyReader
             this.textBoxMysqlPassword.PasswordChar = '*';
             this.textBoxMysqlPassword.Size = new System.Drawing.Size(100, 20);
             this.textBoxMysqlPassword.TabIndex = 5;
+            this.textBoxMysqlPassword.TextChanged += new System.EventHandler(this.textBoxMysqlPassword_TextChanged);
             // 
             // textBoxMysqlUserid
             // 
@@ -179,6 +191,7 @@ namespace dummyReader
             this.textBoxMysqlUserid.Name = "textBoxMysqlUserid";
             this.textBoxMysqlUserid.Size = new System.Drawing.Size(100, 20);
             this.textBoxMysqlUserid.TabIndex = 4;
+            this.textBoxMysqlUserid.TextChanged += new System.EventHandler(this.textBoxMysqlUserid_TextChanged);
             // 
             // textBoxMysqlDatabase
             // 
@@ -186,6 +199,7 @@ namespace dummyReader
             this.textBoxMysqlDatabase.Name = "textBoxMysqlDatabase";
             this.textBoxMysqlDatabase.Size = new System.Drawing.Size(100, 20);
             this.textBoxMysqlDatabase.TabIndex = 2;
+            this.textBoxMysqlDatabase.TextChanged += new System.EventHandler(this.textBoxMysqlDatabase_TextChanged);
             // 
             // textBoxMysqlServer
             // 
@@ -262,6 +276,7 @@ namespace dummyReader
             0,
             0,
             0});
+            this.numericUpDownMySQLPort.ValueChanged += new System.EventHandler(this.numericUpDownMySQLPort_ValueChanged);
             // 
             // textBoxFeedURL
             // 
@@ -271,6 +286,7 @@ namespace dummyReader
             this.textBoxFeedURL.TabIndex = 7;
             this.textBoxFeedURL.Text = "http://feed.broadcaster.example/Valg/Pollingstation/API";
             this.toolTip.SetToolTip(this.textBoxFeedURL, "For example: https://public.feed.example");
+            this.textBoxFeedURL.TextChanged += new System.EventHandler(this.textBoxFeedURL_TextChanged);
             // 
             // label9
             // 
@@ -303,10 +319,6 @@ namespace dummyReader
             // 
             // groupBox4
             // 
-            this.groupBox4.Controls.Add(this.checkBoxUpdateMuniEvent);
-            this.groupBox4.Controls.Add(this.checkBoxUpdateRegionEvent);
-            this.groupBox4.Controls.Add(this.textBoxMuniEvent);
-            this.groupBox4.Controls.Add(this.textBoxRegionEvent);
             this.groupBox4.Controls.Add(this.textBoxMuniKey);
             this.groupBox4.Controls.Add(this.label12);
             this.groupBox4.Controls.Add(this.dateTimePickerElectionDate);
@@ -320,12 +332,25 @@ namespace dummyReader
             this.groupBox4.TabStop = false;
             this.groupBox4.Text = "Election Details";
             // 
+            // groupBox7
+            // 
+            this.groupBox7.Controls.Add(this.checkBoxUpdateMuniEvent);
+            this.groupBox7.Controls.Add(this.checkBoxUpdateRegionEvent);
+            this.groupBox7.Controls.Add(this.textBoxMuniEvent);
+            this.groupBox7.Controls.Add(this.textBoxRegionEvent);
+            this.groupBox7.Location = new System.Drawing.Point(12, 325);
+            this.groupBox7.Name = "groupBox7";
+            this.groupBox7.Size = new System.Drawing.Size(464, 80);
+            this.groupBox7.TabIndex = 23;
+            this.groupBox7.TabStop = false;
+            this.groupBox7.Text = "Events";
+            // 
             // checkBoxUpdateMuniEvent
             // 
             this.checkBoxUpdateMuniEvent.AutoSize = true;
             this.checkBoxUpdateMuniEvent.Checked = true;
             this.checkBoxUpdateMuniEvent.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.checkBoxUpdateMuniEvent.Location = new System.Drawing.Point(10, 70);
+            this.checkBoxUpdateMuniEvent.Location = new System.Drawing.Point(10, 50);
             this.checkBoxUpdateMuniEvent.Name = "checkBoxUpdateMuniEvent";
             this.checkBoxUpdateMuniEvent.Size = new System.Drawing.Size(15, 14);
             this.checkBoxUpdateMuniEvent.TabIndex = 54;
@@ -337,7 +362,7 @@ namespace dummyReader
             this.checkBoxUpdateRegionEvent.AutoSize = true;
             this.checkBoxUpdateRegionEvent.Checked = true;
             this.checkBoxUpdateRegionEvent.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.checkBoxUpdateRegionEvent.Location = new System.Drawing.Point(10, 47);
+            this.checkBoxUpdateRegionEvent.Location = new System.Drawing.Point(10, 26);
             this.checkBoxUpdateRegionEvent.Name = "checkBoxUpdateRegionEvent";
             this.checkBoxUpdateRegionEvent.Size = new System.Drawing.Size(15, 14);
             this.checkBoxUpdateRegionEvent.TabIndex = 53;
@@ -346,17 +371,19 @@ namespace dummyReader
             // 
             // textBoxMuniEvent
             // 
-            this.textBoxMuniEvent.Location = new System.Drawing.Point(189, 66);
+            this.textBoxMuniEvent.Location = new System.Drawing.Point(189, 47);
             this.textBoxMuniEvent.Name = "textBoxMuniEvent";
             this.textBoxMuniEvent.Size = new System.Drawing.Size(188, 20);
             this.textBoxMuniEvent.TabIndex = 51;
+            this.textBoxMuniEvent.TextChanged += new System.EventHandler(this.textBoxMuniEvent_TextChanged);
             // 
             // textBoxRegionEvent
             // 
-            this.textBoxRegionEvent.Location = new System.Drawing.Point(189, 43);
+            this.textBoxRegionEvent.Location = new System.Drawing.Point(189, 23);
             this.textBoxRegionEvent.Name = "textBoxRegionEvent";
             this.textBoxRegionEvent.Size = new System.Drawing.Size(188, 20);
             this.textBoxRegionEvent.TabIndex = 49;
+            this.textBoxRegionEvent.TextChanged += new System.EventHandler(this.textBoxRegionEvent_TextChanged);
             // 
             // textBoxMuniKey
             // 
@@ -364,6 +391,7 @@ namespace dummyReader
             this.textBoxMuniKey.Name = "textBoxMuniKey";
             this.textBoxMuniKey.Size = new System.Drawing.Size(100, 20);
             this.textBoxMuniKey.TabIndex = 47;
+            this.textBoxMuniKey.TextChanged += new System.EventHandler(this.textBoxMuniKey_TextChanged);
             // 
             // label12
             // 
@@ -383,6 +411,7 @@ namespace dummyReader
             this.dateTimePickerElectionDate.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerElectionDate.TabIndex = 52;
             this.dateTimePickerElectionDate.Value = new System.DateTime(2017, 11, 7, 0, 0, 0, 0);
+            this.dateTimePickerElectionDate.ValueChanged += new System.EventHandler(this.dateTimePickerElectionDate_ValueChanged);
             // 
             // label13
             // 
@@ -399,6 +428,7 @@ namespace dummyReader
             this.textBoxRegionKey.Name = "textBoxRegionKey";
             this.textBoxRegionKey.Size = new System.Drawing.Size(100, 20);
             this.textBoxRegionKey.TabIndex = 43;
+            this.textBoxRegionKey.TextChanged += new System.EventHandler(this.textBoxElectionKey_TextChanged);
             // 
             // label11
             // 
@@ -432,6 +462,7 @@ namespace dummyReader
             this.checkBoxHovedstaden.TabIndex = 14;
             this.checkBoxHovedstaden.Text = "Hovedstaden";
             this.checkBoxHovedstaden.UseVisualStyleBackColor = true;
+            this.checkBoxHovedstaden.CheckedChanged += new System.EventHandler(this.checkBoxHovedstaden_CheckedChanged);
             // 
             // checkBoxSjælland
             // 
@@ -442,6 +473,7 @@ namespace dummyReader
             this.checkBoxSjælland.TabIndex = 18;
             this.checkBoxSjælland.Text = "Sjælland";
             this.checkBoxSjælland.UseVisualStyleBackColor = true;
+            this.checkBoxSjælland.CheckedChanged += new System.EventHandler(this.checkBoxSjælland_CheckedChanged);
             // 
             // checkBoxSyddanmark
             // 
@@ -452,6 +484,7 @@ namespace dummyReader
             this.checkBoxSyddanmark.TabIndex = 17;
             this.checkBoxSyddanmark.Text = "Syddanmark";
             this.checkBoxSyddanmark.UseVisualStyleBackColor = true;
+            this.checkBoxSyddanmark.CheckedChanged += new System.EventHandler(this.checkBoxSyddanmark_CheckedChanged);
             // 
             // checkBoxMidtjylland
             // 
@@ -462,6 +495,7 @@ namespace dummyReader
             this.checkBoxMidtjylland.TabIndex = 16;
             this.checkBoxMidtjylland.Text = "Midtjylland";
             this.checkBoxMidtjylland.UseVisualStyleBackColor = true;
+            this.checkBoxMidtjylland.CheckedChanged += new System.EventHandler(this.checkBoxMidtjylland_CheckedChanged);
             // 
             // checkBoxNordjylland
             // 
@@ -472,6 +506,7 @@ namespace dummyReader
             this.checkBoxNordjylland.TabIndex = 15;
             this.checkBoxNordjylland.Text = "Nordjylland";
             this.checkBoxNordjylland.UseVisualStyleBackColor = true;
+            this.checkBoxNordjylland.CheckedChanged += new System.EventHandler(this.checkBoxNordjylland_CheckedChanged);
             // 
             // groupBox5
             // 
@@ -484,7 +519,7 @@ namespace dummyReader
             this.groupBox5.Controls.Add(this.textBoxFeedURL);
             this.groupBox5.Location = new System.Drawing.Point(13, 19);
             this.groupBox5.Name = "groupBox5";
-            this.groupBox5.Size = new System.Drawing.Size(464, 100);
+            this.groupBox5.Size = new System.Drawing.Size(464, 125);
             this.groupBox5.TabIndex = 23;
             this.groupBox5.TabStop = false;
             this.groupBox5.Text = "Superticker Information";
@@ -517,11 +552,12 @@ namespace dummyReader
             this.comboBoxContentGroup.Name = "comboBoxContentGroup";
             this.comboBoxContentGroup.Size = new System.Drawing.Size(260, 21);
             this.comboBoxContentGroup.TabIndex = 32;
+            this.comboBoxContentGroup.SelectedIndexChanged += new System.EventHandler(this.comboBoxContentGroup_SelectedIndexChanged);
             // 
             // label3
             // 
             this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(184, 15);
+            this.label3.Location = new System.Drawing.Point(189, 100);
             this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(140, 13);
             this.label3.TabIndex = 51;
@@ -529,7 +565,7 @@ namespace dummyReader
             // 
             // pictureBoxDBStatus
             // 
-            this.pictureBoxDBStatus.Location = new System.Drawing.Point(189, 11);
+            this.pictureBoxDBStatus.Location = new System.Drawing.Point(189, 154);
             this.pictureBoxDBStatus.Name = "pictureBoxDBStatus";
             this.pictureBoxDBStatus.Size = new System.Drawing.Size(16, 16);
             this.pictureBoxDBStatus.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
@@ -538,7 +574,7 @@ namespace dummyReader
             // 
             // radButtonGetDBInfo
             // 
-            this.radButtonGetDBInfo.Location = new System.Drawing.Point(343, 5);
+            this.radButtonGetDBInfo.Location = new System.Drawing.Point(222, 150);
             this.radButtonGetDBInfo.Name = "radButtonGetDBInfo";
             this.radButtonGetDBInfo.Size = new System.Drawing.Size(115, 24);
             this.radButtonGetDBInfo.TabIndex = 50;
@@ -548,7 +584,7 @@ namespace dummyReader
             // 
             // radButtonTestDBConnect
             // 
-            this.radButtonTestDBConnect.Location = new System.Drawing.Point(343, 6);
+            this.radButtonTestDBConnect.Location = new System.Drawing.Point(343, 150);
             this.radButtonTestDBConnect.Name = "radButtonTestDBConnect";
             this.radButtonTestDBConnect.Size = new System.Drawing.Size(115, 24);
             this.radButtonTestDBConnect.TabIndex = 5;
@@ -589,6 +625,7 @@ namespace dummyReader
             // radPageDatafeed
             // 
             this.radPageDatafeed.Controls.Add(this.groupBox1);
+            this.radPageDatafeed.Controls.Add(this.groupBox7);
             this.radPageDatafeed.Location = new System.Drawing.Point(10, 37);
             this.radPageDatafeed.Name = "radPageDatafeed";
             this.radPageDatafeed.Size = new System.Drawing.Size(478, 529);
@@ -622,6 +659,7 @@ namespace dummyReader
             this.textBoxMuniValgstederEvent.Name = "textBoxMuniValgstederEvent";
             this.textBoxMuniValgstederEvent.Size = new System.Drawing.Size(222, 20);
             this.textBoxMuniValgstederEvent.TabIndex = 52;
+            this.textBoxMuniValgstederEvent.TextChanged += new System.EventHandler(this.textBoxMuniValgstederEvent_TextChanged);
             // 
             // textBoxRegionValgstederEvent
             // 
@@ -629,6 +667,7 @@ namespace dummyReader
             this.textBoxRegionValgstederEvent.Name = "textBoxRegionValgstederEvent";
             this.textBoxRegionValgstederEvent.Size = new System.Drawing.Size(222, 20);
             this.textBoxRegionValgstederEvent.TabIndex = 54;
+            this.textBoxRegionValgstederEvent.TextChanged += new System.EventHandler(this.textBoxRegionValgstederEvent_TextChanged);
             // 
             // label14
             // 
@@ -685,41 +724,66 @@ namespace dummyReader
             // 
             // radGridSyddanmark
             // 
-            this.radGridSyddanmark.Location = new System.Drawing.Point(277, 154);
+            columnSyddanmark.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnSyddanmark.HeaderText = "Syddanmark";
+            columnSyddanmark.Name = "columnSyddanmark";
+            this.radGridSyddanmark.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnSyddanmark});
+            this.radGridSyddanmark.Location = new System.Drawing.Point(265, 182);
             this.radGridSyddanmark.Name = "radGridSyddanmark";
-            this.radGridSyddanmark.Size = new System.Drawing.Size(200, 250);
+            this.radGridSyddanmark.Size = new System.Drawing.Size(200, 165);
             this.radGridSyddanmark.TabIndex = 0;
             this.radGridSyddanmark.Text = "radGridSyddanmark";
             // 
             // radGridSjælland
             // 
-            this.radGridSjælland.Location = new System.Drawing.Point(13, 283);
+            columnSjælland.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnSjælland.HeaderText = "Sjælland";
+            columnSjælland.Name = "columnSjælland";
+            this.radGridSjælland.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnSjælland});
+            this.radGridSjælland.Location = new System.Drawing.Point(13, 354);
             this.radGridSjælland.Name = "radGridSjælland";
-            this.radGridSjælland.Size = new System.Drawing.Size(200, 250);
+            this.radGridSjælland.Size = new System.Drawing.Size(200, 165);
             this.radGridSjælland.TabIndex = 0;
             this.radGridSjælland.Text = "radGridSjælland";
             // 
             // radGridNordjylland
             // 
-            this.radGridNordjylland.Location = new System.Drawing.Point(13, 24);
+            columnNordjylland.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnNordjylland.HeaderText = "Nordjylland";
+            columnNordjylland.Name = "columnNordjylland";
+            this.radGridNordjylland.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnNordjylland});
+            this.radGridNordjylland.Location = new System.Drawing.Point(13, 10);
             this.radGridNordjylland.Name = "radGridNordjylland";
-            this.radGridNordjylland.Size = new System.Drawing.Size(200, 250);
+            this.radGridNordjylland.Size = new System.Drawing.Size(200, 165);
             this.radGridNordjylland.TabIndex = 0;
             this.radGridNordjylland.Text = "radGridNordjylland";
             // 
             // radGridMidtjylland
             // 
-            this.radGridMidtjylland.Location = new System.Drawing.Point(277, 24);
+            columnMidtjylland.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnMidtjylland.HeaderText = "Midtjylland";
+            columnMidtjylland.Name = "columnMidtjylland";
+            this.radGridMidtjylland.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnMidtjylland});
+            this.radGridMidtjylland.Location = new System.Drawing.Point(265, 10);
             this.radGridMidtjylland.Name = "radGridMidtjylland";
-            this.radGridMidtjylland.Size = new System.Drawing.Size(200, 250);
+            this.radGridMidtjylland.Size = new System.Drawing.Size(200, 165);
             this.radGridMidtjylland.TabIndex = 0;
             this.radGridMidtjylland.Text = "radGridMidtjylland";
             // 
             // radGridHovedstaden
             // 
-            this.radGridHovedstaden.Location = new System.Drawing.Point(13, 154);
+            columnHovedstaden.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnHovedstaden.HeaderText = "Hovedstaden";
+            columnHovedstaden.Name = "columnHovedstaden";
+            this.radGridHovedstaden.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnHovedstaden});
+            this.radGridHovedstaden.Location = new System.Drawing.Point(13, 182);
             this.radGridHovedstaden.Name = "radGridHovedstaden";
-            this.radGridHovedstaden.Size = new System.Drawing.Size(200, 250);
+            this.radGridHovedstaden.Size = new System.Drawing.Size(200, 165);
             this.radGridHovedstaden.TabIndex = 0;
             this.radGridHovedstaden.Text = "radGridHovedstaden";
             // 
@@ -740,11 +804,21 @@ namespace dummyReader
             // 
             // radGridParti
             // 
+            columnPartiName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnPartiName.HeaderText = "Party";
+            columnPartiName.Name = "columnPartiName";
+            columnPartiColour.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnPartiColour.HeaderText = "Colour";
+            columnPartiColour.Name = "columnPartiColour";
+            this.radGridParti.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnPartiName,
+            columnPartiColour});
             this.radGridParti.Location = new System.Drawing.Point(103, 151);
             this.radGridParti.Name = "radGridParti";
-            this.radGridParti.Size = new System.Drawing.Size(270, 350);
+            this.radGridParti.Size = new System.Drawing.Size(270, 340);
             this.radGridParti.TabIndex = 0;
             this.radGridParti.Text = "radGridParti";
+            this.radGridParti.SelectionChanged += new System.EventHandler(this.radGridParti_SelectionChanged);
             // 
             // radButtonUpdatePartiName
             // 
@@ -758,7 +832,7 @@ namespace dummyReader
             // 
             // radButtonUpdatePartiColours
             // 
-            this.radButtonUpdatePartiColours.Location = new System.Drawing.Point(103, 513);
+            this.radButtonUpdatePartiColours.Location = new System.Drawing.Point(103, 499);
             this.radButtonUpdatePartiColours.Name = "radButtonUpdatePartiColours";
             this.radButtonUpdatePartiColours.Size = new System.Drawing.Size(125, 24);
             this.radButtonUpdatePartiColours.TabIndex = 52;
@@ -776,6 +850,15 @@ namespace dummyReader
             // 
             // radGridMunis
             // 
+            columnMuniName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnMuniName.HeaderText = "Kommune";
+            columnMuniName.Name = "columnMuniName";
+            columnMuniRegion.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            columnMuniRegion.HeaderText = "Region";
+            columnMuniRegion.Name = "columnMuniRegion";
+            this.radGridMunis.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            columnMuniName,
+            columnMuniRegion});
             this.radGridMunis.Location = new System.Drawing.Point(88, 128);
             this.radGridMunis.Name = "radGridMunis";
             this.radGridMunis.Size = new System.Drawing.Size(300, 350);
@@ -856,6 +939,7 @@ namespace dummyReader
             this.textBoxInstance.Size = new System.Drawing.Size(370, 13);
             this.textBoxInstance.TabIndex = 53;
             this.textBoxInstance.Text = "Default";
+            this.textBoxInstance.TextChanged += new System.EventHandler(this.textBoxInstance_TextChanged);
             // 
             // label15
             // 
@@ -940,6 +1024,8 @@ namespace dummyReader
             this.radPageElection.ResumeLayout(false);
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();
+            this.groupBox7.ResumeLayout(false);
+            this.groupBox7.PerformLayout();
             this.radPageRun.ResumeLayout(false);
             this.radPageFilters.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.radGridSyddanmark.MasterTemplate)).EndInit();

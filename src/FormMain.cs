@@ -625,12 +625,13 @@ namespace dummyReader
         {
             Cursor = Cursors.Default;
             radButtonReadNow.Enabled = true;
-            // Only a failed run resets the pages, the heartbeat and the button caption here. A
-            // user-requested stop leaves that work to whoever cancelled the worker.
+            // Only a failed run undoes Start here: the pages, the heartbeat and the button caption.
+            // A user-requested stop leaves that work to whoever cancelled the worker.
             if (errMsg.Length > 0)
             {
-                radPageElection.Enabled = radPageDatafeed.Enabled = radPageSetup.Enabled = true;
+                radPageElection.Enabled = radPageDatafeed.Enabled = radPageSetup.Enabled = radPageFilters.Enabled = radPageKommuner.Enabled = radPageParti.Enabled = true;
                 readingFeed = false;
+                timerUpdateAgentStatus.Enabled = false;
                 // agentStatus exists only after a successful ToggleDBStatus(true). Reaching this
                 // line without one would throw.
                 agentStatus.HeartBeat(true, "Reader Inactive", 2);

@@ -8,14 +8,15 @@ namespace dummyReader.Tests
         /// <summary>Opens a form as Program does and waits for its loading check.</summary>
         public static FormMain Open(bool minimized = false)
         {
-            FormMain form = Ui.Run(() =>
-            {
-                FormMain created = new FormMain(minimized);
-                created.Show();
-                return created;
-            });
-            Ui.WaitFor(() => Ui.Field<RadButton>(form, "radButtonReadNow").Enabled);
+            FormMain form = Ui.Run(() => new FormMain(minimized));
+            Show(form);
             return form;
+        }
+
+        public static void Show(FormMain form)
+        {
+            Ui.Run(() => form.Show());
+            Ui.WaitFor(() => Ui.Field<RadButton>(form, "radButtonReadNow").Enabled);
         }
 
         public static void Close(FormMain form)
