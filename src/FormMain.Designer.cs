@@ -867,6 +867,7 @@ namespace dummyReader
             // 
             // radButtonReadNow
             // 
+            this.radButtonReadNow.Enabled = false;
             this.radButtonReadNow.Location = new System.Drawing.Point(181, 15);
             this.radButtonReadNow.Name = "radButtonReadNow";
             this.radButtonReadNow.Size = new System.Drawing.Size(115, 24);

@@ -1,4 +1,7 @@
+using System;
+using System.Threading;
 using MySql.Data.MySqlClient;
+using Xunit;
 
 namespace dummyReader.Tests
 {
@@ -23,6 +26,17 @@ namespace dummyReader.Tests
             {
                 conn.Open();
                 new MySqlCommand(sql, conn).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>Waits until the query answers the expected value.</summary>
+        public static void WaitFor(string sql, object expected, int seconds = 30)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!Equals(Scalar(sql), expected))
+            {
+                Assert.True(DateTime.Now < end, "timed out waiting for " + expected + " from " + sql);
+                Thread.Sleep(250);
             }
         }
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using ReaderUtils;
 using Telerik.WinControls.UI;
 
@@ -19,8 +20,12 @@ namespace dummyReader.Tests
             Ui.WaitFor(() => Ui.Field<RadButton>(form, "radButtonReadNow").Enabled);
         }
 
+        /// <summary>Stops a reader that a failed test left running, then closes the form.</summary>
         public static void Close(FormMain form)
         {
+            BackgroundWorker reader = form == null ? null : Ui.Field<BackgroundWorker>(form, "bgWorkerDatafeed");
+            reader?.CancelAsync();
+            Ui.WaitFor(() => reader == null || !reader.IsBusy, 60);
             Globals.exit = true;
             Ui.Run(() => form?.Close());
             Globals.exit = false;
