@@ -127,6 +127,7 @@ namespace dummyReader.Tests
             Assert.Equal("Start Reading Feed", Ui.Run(() => Ui.Field<RadButton>(form, "radButtonReadNow").Text));
             Assert.True(PagesEnabled());
             Assert.Equal("Reader Inactive", Db.Scalar("SELECT status FROM agent_status"));
+            Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM agent_status"));
             Assert.False(Ui.Run(() => Ui.Field<System.ComponentModel.BackgroundWorker>(form, "bgWorkerValgstederMuniEvent").IsBusy));
         }
 

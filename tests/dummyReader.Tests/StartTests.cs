@@ -51,6 +51,11 @@ namespace dummyReader.Tests
             Assert.Equal("Successful connection to database.", Ui.AnswerMessageBox());
             Assert.Equal("SELDENOR", Db.Scalar("SELECT name FROM elc_source"));
             Assert.Equal(4, Ui.Run(() => Ui.Field<ComboBox>(form, "comboBoxContentGroup").Items.Count));
+
+            // A second test finds the source it registered.
+            Ui.Click(form, "radButtonTestDBConnect");
+            Assert.Equal("Successful connection to database.", Ui.AnswerMessageBox());
+            Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM elc_source"));
         }
 
         [Fact]
