@@ -1,6 +1,5 @@
 // Stand-in for Telerik's RadButton and its element tree (Telerik UI for WinForms is served by no
 // registry here): a Windows Forms button whose fill primitive colours it.
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,11 +9,11 @@ namespace Telerik.WinControls
     /// <summary>One element of a control's element tree; only its children are kept.</summary>
     public class RadElement
     {
-        private readonly List<RadElement> children = new List<RadElement>();
+        private readonly RadElement[] children;
 
         internal RadElement(params RadElement[] children)
         {
-            this.children.AddRange(children);
+            this.children = children;
         }
 
         public RadElement GetChildAt(int index)
@@ -48,17 +47,17 @@ namespace Telerik.WinControls.UI
 {
     public class RadButton : Button, ISupportInitialize
     {
-        private readonly RadElement buttonElement;
+        private readonly RadElement root;
 
         public RadButton()
         {
-            buttonElement = new RadElement(new Primitives.FillPrimitive(this));
+            root = new RadElement(new RadElement(new Primitives.FillPrimitive(this)));
         }
 
         /// <summary>Child 0 is the button element, whose child 0 is its fill.</summary>
         public RadElement GetChildAt(int index)
         {
-            return new[] { buttonElement }[index];
+            return root.GetChildAt(index);
         }
 
         public void BeginInit() { }

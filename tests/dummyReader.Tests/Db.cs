@@ -1,7 +1,4 @@
-using System;
-using System.Threading;
 using MySql.Data.MySqlClient;
-using Xunit;
 
 namespace dummyReader.Tests
 {
@@ -22,22 +19,13 @@ namespace dummyReader.Tests
 
         public static void Execute(string sql)
         {
-            using (MySqlConnection conn = new MySqlConnection(ConnectionString))
-            {
-                conn.Open();
-                new MySqlCommand(sql, conn).ExecuteNonQuery();
-            }
+            Scalar(sql);
         }
 
         /// <summary>Waits until the query answers the expected value.</summary>
         public static void WaitFor(string sql, object expected, int seconds = 30)
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!Equals(Scalar(sql), expected))
-            {
-                Assert.True(DateTime.Now < end, "timed out waiting for " + expected + " from " + sql);
-                Thread.Sleep(250);
-            }
+            Ui.Until(() => Equals(Scalar(sql), expected), seconds, "timed out waiting for " + expected + " from " + sql);
         }
 
         public static object Scalar(string sql)

@@ -51,12 +51,19 @@ namespace dummyReader.Tests
             marshal.BeginInvoke(action);
         }
 
+        /// <summary>Waits until the condition, checked on the UI thread, holds.</summary>
         public static void WaitFor(Func<bool> condition, int seconds = 30)
         {
+            Until(() => Run(condition), seconds, "timed out waiting");
+        }
+
+        /// <summary>Polls the test from the calling thread until it holds, failing with the message after the timeout.</summary>
+        public static void Until(Func<bool> test, int seconds, string message)
+        {
             DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!Run(condition))
+            while (!test())
             {
-                Assert.True(DateTime.Now < end, "timed out waiting");
+                Assert.True(DateTime.Now < end, message);
                 Thread.Sleep(100);
             }
         }
