@@ -518,9 +518,9 @@ namespace dummyReader
 
                                         // Municipality IDs are used as poll IDs here. The same
                                         // muniFilters rule applies: an empty list sends every
-                                        // municipality, and a non-empty list sends only the listed
-                                        // ones.
-                                        foreach (int pollid in valgstedMuniAreaIDs.Keys)    // municipalities are also polls...
+                                        // municipality of the region, and a non-empty list sends
+                                        // only the listed ones.
+                                        foreach (int pollid in muniAreaIDs[areaid].Keys)    // municipalities are also polls...
                                         {
                                             // The filter is looked up by region ID but tested
                                             // against municipality IDs, so filter entries must use

@@ -72,6 +72,7 @@ namespace dummyReader.Tests
             {
                 Ui.Field<TextBox>(form, "textBoxFeedURL").Text = "http://localhost:" + port;
                 Ui.Field<CheckBox>(form, "checkBoxHovedstaden").Checked = true;
+                Ui.Field<CheckBox>(form, "checkBoxSjælland").Checked = true;
                 Ui.Field<CheckBox>(form, "checkBoxUpdateRegionValgstederEvent").Checked = true;
                 Ui.Field<CheckBox>(form, "checkBoxUpdateMuniValgstederEvent").Checked = true;
                 Ui.Field<ComboBox>(form, "comboBoxContentGroup").Text = "Sport";
@@ -83,8 +84,8 @@ namespace dummyReader.Tests
             Assert.Equal("Stop Reading Feed", Ui.Run(() => Ui.Field<RadButton>(form, "radButtonReadNow").Text));
             Assert.False(Ui.Run(() => Ui.Field<RadPageViewPage>(form, "radPageSetup").Enabled));
             Db.WaitFor("SELECT COUNT(*) FROM elc_event WHERE hubID=1", 4L);
-            Db.WaitFor("SELECT COUNT(*) FROM elc_candidate", 14L);
-            Assert.Equal(7L, Db.Scalar("SELECT COUNT(*) FROM elc_party"));
+            Db.WaitFor("SELECT COUNT(*) FROM elc_candidate", 23L);
+            Assert.Equal(13L, Db.Scalar("SELECT COUNT(*) FROM elc_party"));
             Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM elc_candidate WHERE firstName='' AND lastName='Radikale Venstre' AND datafeedChar='rv2017'"));
             Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM elc_candidate WHERE firstName='Anne' AND lastName='Marie Hansen'"));
             Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM elc_candidate WHERE firstName='' AND lastName='Mogens'"));
@@ -99,7 +100,11 @@ namespace dummyReader.Tests
             Assert.Equal(0L, Db.Scalar(Count("Kommunalvalg 2017", "k.datafeedID=101")));
             // The polling-station pollers.
             Db.WaitFor(Count("Regionsrådsvalg 2017 med Valgsteder", "k.datafeedID IN (9001, 9002)"), 4L);
-            Db.WaitFor(Count("Kommunalvalg 2017 med Valgsteder", "k.datafeedID=9103"), 2L);
+            // Each region's pass sends its own municipalities once, Sjælland's (Køge last) unfiltered.
+            string muniStations = "FROM elc_contest k JOIN elc_event e ON e.ID=k.eventID WHERE e.name='Kommunalvalg 2017 med Valgsteder'";
+            Db.WaitFor("SELECT COUNT(*) " + muniStations + " AND k.datafeedID=9105", 1L);
+            Assert.Equal(0L, Db.Scalar("SELECT COUNT(*) - COUNT(DISTINCT k.datafeedID) " + muniStations));
+            Assert.Equal(2L, Db.Scalar(Count("Kommunalvalg 2017 med Valgsteder", "k.datafeedID=9103")));
             Assert.Equal(0L, Db.Scalar(Count("Kommunalvalg 2017 med Valgsteder", "k.datafeedID IN (9101, 9102)")));
 
             // New results reach the next pass; a contest flagged manual is left as it is.
