@@ -536,10 +536,13 @@ namespace dummyReader
                                 muniCandidateIDs2[candidate.regionID].Add(candidate.id, candidate);
                             }
 
-                            // This flat index uses Add, so a candidate id seen twice throws and
-                            // ends the read. The municipal candidate inserts iterate over this
+                            // This flat index holds each candidate once, as listed in its first
+                            // municipality. The municipal candidate inserts iterate over this
                             // collection.
-                            muniCandidateIDs3.Add(candidate.id, candidate);
+                            if (!muniCandidateIDs3.ContainsKey(candidate.id))
+                            {
+                                muniCandidateIDs3.Add(candidate.id, candidate);
+                            }
                         }
                         catch (Exception ex)
                         {

@@ -38,21 +38,25 @@ namespace dummyReader
                each party, so we are using both scores in the same "contest" */
             try
             {
-                // Without candidate data for the region, nothing is fetched. The summary figures
-                // then stay at zero and no party scores are collected.
+                string url;
+                RestClient client;
+                RestRequest request;
+                JObject json;
+                // Candidate results are read only for a region with candidate data. The summary
+                // and party figures are read for every region.
                 if (candidateIDs.ContainsKey(regionID))
                 {
                     // Build URL
-                    string url = string.Format(URL_REGION_CANDIDATE_RESULTS, feedURL, regionKey, regionID);
+                    url = string.Format(URL_REGION_CANDIDATE_RESULTS, feedURL, regionKey, regionID);
 
                     // Read json file
-                    RestClient client = new RestClient(url);
-                    // The timeout is in milliseconds, so each of the three requests may take up to
-                    // 5 seconds. A failed request gives empty content, Parse throws, and the catch
+                    client = new RestClient(url);
+                    // The timeout is in milliseconds, so each request may take up to 5 seconds.
+                    // A failed request gives empty content, Parse throws, and the catch
                     // below ends the call before the database is touched.
                     client.Timeout = 5000;
-                    var request = new RestRequest(Method.GET);
-                    JObject json = JObject.Parse(client.Execute(request).Content);
+                    request = new RestRequest(Method.GET);
+                    json = JObject.Parse(client.Execute(request).Content);
 
                     // The feed reports errors as a JSON object with a "message" key instead of
                     // results. Returning here leaves the database as it was.
@@ -78,64 +82,64 @@ namespace dummyReader
                             candidateIDs[regionID][itemCandidateID].elected  = itemElected;
                         }
                     }
+                }
 
-                    // Build URL
-                    url = string.Format(URL_REGION_SUMMARY_RESULTS, feedURL, regionKey, regionID);
+                // Build URL
+                url = string.Format(URL_REGION_SUMMARY_RESULTS, feedURL, regionKey, regionID);
 
-                    // Read json file
-                    client = new RestClient(url);
-                    client.Timeout = 5000;
-                    request = new RestRequest(Method.GET);
-                    json = JObject.Parse(client.Execute(request).Content);
+                // Read json file
+                client = new RestClient(url);
+                client.Timeout = 5000;
+                request = new RestRequest(Method.GET);
+                json = JObject.Parse(client.Execute(request).Content);
 
-                    if (json["message"] != null)
-                    {
-                        BLSoft.ErrorLog.Log("Server Error for url: " + url);
-                        BLSoft.ErrorLog.Log("Error: " + (string)json["message"]);
-                        return;
-                    }
+                if (json["message"] != null)
+                {
+                    BLSoft.ErrorLog.Log("Server Error for url: " + url);
+                    BLSoft.ErrorLog.Log("Error: " + (string)json["message"]);
+                    return;
+                }
 
-                    // These summary figures are shared. The candidate contest and the party
-                    // contest both store the same turnout values.
-                    pollsReported = (int)json["electionProgress"];
-                    votesGiven = (int)json["votesGiven"];
-                    lastVotesGiven = (int)json["lastVotesGiven"];
-                    votesProcent = (double)json["votesProcent"];
-                    lastVotesProcent = (double)json["lastVotesProcent"];
+                // These summary figures are shared. The candidate contest and the party
+                // contest both store the same turnout values.
+                pollsReported = (int)json["electionProgress"];
+                votesGiven = (int)json["votesGiven"];
+                lastVotesGiven = (int)json["lastVotesGiven"];
+                votesProcent = (double)json["votesProcent"];
+                lastVotesProcent = (double)json["lastVotesProcent"];
 
-                    // Build URL
-                    url = string.Format(URL_REGION_PARTI_RESULTS, feedURL, regionKey, regionID);
+                // Build URL
+                url = string.Format(URL_REGION_PARTI_RESULTS, feedURL, regionKey, regionID);
 
-                    // Read json file
-                    client = new RestClient(url);
-                    client.Timeout = 5000;
-                    request = new RestRequest(Method.GET);
-                    json = JObject.Parse(client.Execute(request).Content);
+                // Read json file
+                client = new RestClient(url);
+                client.Timeout = 5000;
+                request = new RestRequest(Method.GET);
+                json = JObject.Parse(client.Execute(request).Content);
 
-                    if (json["message"] != null)
-                    {
-                        BLSoft.ErrorLog.Log("Server Error for url: " + url);
-                        BLSoft.ErrorLog.Log("Error: " + (string)json["message"]);
-                        return;
-                    }
-                    foreach (var item in json["parti"])
-                    {
-                        JObject itemData = (JObject)item;
+                if (json["message"] != null)
+                {
+                    BLSoft.ErrorLog.Log("Server Error for url: " + url);
+                    BLSoft.ErrorLog.Log("Error: " + (string)json["message"]);
+                    return;
+                }
+                foreach (var item in json["parti"])
+                {
+                    JObject itemData = (JObject)item;
 
-                        PartySummary on = new PartySummary();
+                    PartySummary on = new PartySummary();
 
-                        on.id = (int)itemData["id"];
-                        on.votes = (int)itemData["votesGiven"];
-                        on.votesPrevious = (int)itemData["lastVotesGiven"];
-                        on.seats = (int)itemData["seats"];
-                        on.seatsPrevious = (int)itemData["lastSeats"];
-                        on.votesPercent = (double)itemData["votesProcent"];
-                        on.votesPercentPrevious = (double)itemData["lastVotesProcent"];
+                    on.id = (int)itemData["id"];
+                    on.votes = (int)itemData["votesGiven"];
+                    on.votesPrevious = (int)itemData["lastVotesGiven"];
+                    on.seats = (int)itemData["seats"];
+                    on.seatsPrevious = (int)itemData["lastSeats"];
+                    on.votesPercent = (double)itemData["votesProcent"];
+                    on.votesPercentPrevious = (double)itemData["lastVotesProcent"];
 
-                        // Add throws on a duplicate party id. That aborts the whole region through
-                        // the catch below, and nothing is written.
-                        dictPartySummary.Add(on.id, on);
-                    }
+                    // Add throws on a duplicate party id. That aborts the whole region through
+                    // the catch below, and nothing is written.
+                    dictPartySummary.Add(on.id, on);
                 }
             }
             catch (Exception e)
@@ -158,8 +162,9 @@ namespace dummyReader
                     if (currentContestIDs.TryGetValue(regionID, out Contest contest))
                     {
                         // Contests flagged manual are never written, neither the contest row nor
-                        // its choices.
-                        if (!contest.manual)
+                        // its choices, and neither is the candidate contest of a region without
+                        // candidate data.
+                        if (!contest.manual && candidateIDs.ContainsKey(regionID))
                         {
                             contestID = contest.id;
 
@@ -224,7 +229,9 @@ namespace dummyReader
                             }
                         }
                     }
-                    else
+                    // A region without candidate data gets no candidate contest, only the party
+                    // contest below.
+                    else if (candidateIDs.ContainsKey(regionID))
                     {
                         int dbAreaID = 0;
                         // This applies when the region has no area entry: the contest gets one

@@ -488,6 +488,9 @@ namespace dummyReader {
           while (bgWorkerRegionEvent.CancellationPending == false) {
             Thread.Sleep(1000);
             try {
+              // A connection that dropped in an earlier pass is opened again.
+              if (dbConn.State != ConnectionState.Open)
+                dbConn.Open();
               if (updateRegionEvent && (regionKey.Length > 0)) {
                 Dictionary<int, Contest> datafeedIDContestIDs = new Dictionary<int, Contest>();
                 Dictionary<int, Contest> datafeedIDContestIDs2 = new Dictionary<int, Contest>();

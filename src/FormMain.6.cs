@@ -47,6 +47,11 @@ namespace dummyReader
 
                         try
                         {
+                            // A connection that dropped in an earlier pass is opened again.
+                            if (DBConnect.State != System.Data.ConnectionState.Open)
+                            {
+                                DBConnect.Open();
+                            }
                             // While updates are switched off or no key is set, the loop still
                             // spins once a second, so turning the checkbox on takes effect within
                             // about a second.
@@ -251,6 +256,11 @@ namespace dummyReader
 
                         try
                         {
+                            // A connection that dropped in an earlier pass is opened again.
+                            if (DBConnect.State != System.Data.ConnectionState.Open)
+                            {
+                                DBConnect.Open();
+                            }
                             if (updateRegionValgstederEvent && regionKey.Length > 0)
                             {
                                 Dictionary<int, Contest> contestsResults2019 = new Dictionary<int, Contest>();
@@ -426,6 +436,11 @@ namespace dummyReader
                         
                         try
                         {
+                            // A connection that dropped in an earlier pass is opened again.
+                            if (DBConnect.State != System.Data.ConnectionState.Open)
+                            {
+                                DBConnect.Open();
+                            }
                             // This worker is gated by the municipality key, not by a separate key
                             // of its own.
                             if (updateMuniValgstederEvent && muniKey.Length > 0)

@@ -84,7 +84,7 @@ namespace dummyReader.Tests
             Assert.Equal("Stop Reading Feed", Ui.Run(() => Ui.Field<RadButton>(form, "radButtonReadNow").Text));
             Assert.False(Ui.Run(() => Ui.Field<RadPageViewPage>(form, "radPageSetup").Enabled));
             Db.WaitFor("SELECT COUNT(*) FROM elc_event WHERE hubID=1", 4L);
-            Db.WaitFor("SELECT COUNT(*) FROM elc_candidate", 23L);
+            Db.WaitFor("SELECT COUNT(*) FROM elc_candidate", 22L);
             Assert.Equal(13L, Db.Scalar("SELECT COUNT(*) FROM elc_party"));
             Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM elc_candidate WHERE firstName='' AND lastName='Radikale Venstre' AND datafeedChar='rv2017'"));
             Assert.Equal(1L, Db.Scalar("SELECT COUNT(*) FROM elc_candidate WHERE firstName='Anne' AND lastName='Marie Hansen'"));
@@ -95,6 +95,9 @@ namespace dummyReader.Tests
             // The region poller: a candidate contest and a party contest, with their choices.
             Db.WaitFor(Count("Regionsrådsvalg 2017", "k.datafeedID=1084 AND k.datafeedChar IS NULL"), 3L);
             Db.WaitFor(Count("Regionsrådsvalg 2017", "k.datafeedID=1084 AND k.datafeedChar='p'"), 3L);
+            // Sjælland has no candidates yet: only its party contest.
+            Db.WaitFor(Count("Regionsrådsvalg 2017", "k.datafeedID=1085 AND k.datafeedChar='p'"), 2L);
+            Assert.Equal(0L, Db.Scalar(Count("Regionsrådsvalg 2017", "k.datafeedID=1085 AND k.datafeedChar IS NULL")));
             // The municipality poller, limited by the filter to Frederiksberg.
             Db.WaitFor(Count("Kommunalvalg 2017", "k.datafeedID=147"), 4L);
             Assert.Equal(0L, Db.Scalar(Count("Kommunalvalg 2017", "k.datafeedID=101")));
@@ -107,7 +110,12 @@ namespace dummyReader.Tests
             Assert.Equal(2L, Db.Scalar(Count("Kommunalvalg 2017 med Valgsteder", "k.datafeedID=9103")));
             Assert.Equal(0L, Db.Scalar(Count("Kommunalvalg 2017 med Valgsteder", "k.datafeedID IN (9101, 9102)")));
 
-            // New results reach the next pass; a contest flagged manual is left as it is.
+            // New results reach the next pass, also over connections the server dropped; a contest
+            // flagged manual is left as it is.
+            foreach (string id in ((string)Db.Scalar("SELECT GROUP_CONCAT(ID) FROM information_schema.PROCESSLIST WHERE USER='Updater' AND ID<>CONNECTION_ID()")).Split(','))
+            {
+                Db.Execute("KILL " + id);
+            }
             Db.Execute("UPDATE elc_contest SET manual=1 WHERE datafeedID=147 AND datafeedChar IS NULL");
             EditResults("rv2017", 1084, results =>
             {
