@@ -375,6 +375,8 @@ namespace dummyReader {
         ToggleDBStatus(true);
         DBDisconnectGUI();
       }
+      else
+        ToggleDBStatus(false);
     }
 
     private void numericUpDownMySQLPort_ValueChanged(object sender, EventArgs e) {
