@@ -36,10 +36,10 @@ namespace dummyReader
             muniRegionIDs.Clear();
             muniFilters.Clear();
             candidateIDs.Clear();
-            candidateIDs2.Clear();
+            allCandidateIDs.Clear();
             muniCandidateIDs.Clear();
-            muniCandidateIDs2.Clear();
-            muniCandidateIDs3.Clear();
+            regionMuniCandidateIDs.Clear();
+            allMuniCandidateIDs.Clear();
             currentEventIDs.Clear();
             currentAreaIDs.Clear();
             currentPartyIDs.Clear();
@@ -269,7 +269,7 @@ namespace dummyReader
 
                             // This is a flat index by candidate id across all regions. It is the
                             // collection the candidate inserts iterate over.
-                            candidateIDs2.Add(candidate.id, candidate);
+                            allCandidateIDs.Add(candidate.id, candidate);
                         }
                         catch (Exception ex)
                         {
@@ -343,7 +343,7 @@ namespace dummyReader
 
                     // Seat counts come from a second municipal feed and are written into the
                     // entries built above.
-                    client = new RestClient(string.Format(URL_MUNIS2, feedURL, muniKey));
+                    client = new RestClient(string.Format(URL_MUNIS_RESULTS, feedURL, muniKey));
                     client.Timeout = -1;
                     request = new RestRequest(Method.GET);
                     response = client.Execute(request);
@@ -525,23 +525,23 @@ namespace dummyReader
                                 muniCandidateIDs[candidate.regionID][candidate.areaID].Add(candidate.id, candidate);
                             }
 
-                            if (!muniCandidateIDs2.ContainsKey(candidate.regionID))
+                            if (!regionMuniCandidateIDs.ContainsKey(candidate.regionID))
                             {
-                                muniCandidateIDs2.Add(candidate.regionID, new Dictionary<int, Candidate>());
+                                regionMuniCandidateIDs.Add(candidate.regionID, new Dictionary<int, Candidate>());
                             }
                             // A candidate is listed once per region even if it appears in several
                             // municipalities.
-                            if (!muniCandidateIDs2[candidate.regionID].ContainsKey(candidate.id))
+                            if (!regionMuniCandidateIDs[candidate.regionID].ContainsKey(candidate.id))
                             {
-                                muniCandidateIDs2[candidate.regionID].Add(candidate.id, candidate);
+                                regionMuniCandidateIDs[candidate.regionID].Add(candidate.id, candidate);
                             }
 
                             // This flat index holds each candidate once, as listed in its first
                             // municipality. The municipal candidate inserts iterate over this
                             // collection.
-                            if (!muniCandidateIDs3.ContainsKey(candidate.id))
+                            if (!allMuniCandidateIDs.ContainsKey(candidate.id))
                             {
-                                muniCandidateIDs3.Add(candidate.id, candidate);
+                                allMuniCandidateIDs.Add(candidate.id, candidate);
                             }
                         }
                         catch (Exception ex)
@@ -580,9 +580,7 @@ namespace dummyReader
                 using (MySqlConnection conn = new MySqlConnection(connStr))
                 {
                     conn.Open();
-                    // The connection string passed here is only the initial command text. It is
-                    // replaced before the first execution.
-                    using (MySqlCommand cmd = new MySqlCommand(connStr))
+                    using (MySqlCommand cmd = new MySqlCommand())
                     {
                         cmd.CommandType = CommandType.Text;
                         cmd.Connection = conn;
@@ -684,17 +682,17 @@ namespace dummyReader
                             {
                                 // This builds area id, then feed party id, then database party id.
                                 string key = dataReader.GetString(2);
-                                if (int.TryParse(key, out int datafeedCharAsInt))
+                                if (int.TryParse(key, out int partyAreaID))
                                 {
                                     int datafeedID = dataReader.GetInt32(1);
-                                    if (!currentPartyIDs.ContainsKey(datafeedCharAsInt))
+                                    if (!currentPartyIDs.ContainsKey(partyAreaID))
                                     {
-                                        currentPartyIDs.Add(datafeedCharAsInt, new Dictionary<int, int>());
+                                        currentPartyIDs.Add(partyAreaID, new Dictionary<int, int>());
                                     }
-                                    if (!currentPartyIDs[datafeedCharAsInt].ContainsKey(datafeedID))
+                                    if (!currentPartyIDs[partyAreaID].ContainsKey(datafeedID))
                                     {
                                         int value = dataReader.GetInt32(0);
-                                        currentPartyIDs[datafeedCharAsInt].Add(datafeedID, value);
+                                        currentPartyIDs[partyAreaID].Add(datafeedID, value);
                                     }
                                 }
                             }
@@ -966,7 +964,7 @@ namespace dummyReader
                                 }
                             }
 
-                            foreach (KeyValuePair<int, Candidate> kvp in candidateIDs2)
+                            foreach (KeyValuePair<int, Candidate> kvp in allCandidateIDs)
                             {
                                 if (!currentCandidateIDs.ContainsKey(kvp.Key))
                                 {
@@ -993,7 +991,7 @@ namespace dummyReader
                                 }
                             }
 
-                            foreach (KeyValuePair<int, Candidate> kvp in muniCandidateIDs3)
+                            foreach (KeyValuePair<int, Candidate> kvp in allMuniCandidateIDs)
                             {
                                 if (!currentMuniCandidateIDs.ContainsKey(kvp.Key))
                                 {

@@ -28,7 +28,7 @@ namespace dummyReader
         /// </summary>
         private const string URL_REGIONS = "{0}/v1/elections/proxy/{1}/resultat/region";
         private const string URL_MUNIS = "{0}/v1/elections/proxy/{1}/kommune";
-        private const string URL_MUNIS2 = "{0}/v1/elections/proxy/{1}/resultat/kommune";
+        private const string URL_MUNIS_RESULTS = "{0}/v1/elections/proxy/{1}/resultat/kommune";
         private const string URL_VALGSTEDER = "{0}/v1/elections/proxy/{1}/region/{2}/valgsted";
         private const string URL_MUNI_VALGSTEDER = "{0}/v1/elections/proxy/{1}/kommune/{2}/valgsted";
         private const string URL_PARTIES_REGIONS = "{0}/v1/elections/proxy/{1}/region/{2}/parti";
@@ -131,10 +131,10 @@ namespace dummyReader
         private Dictionary<int, Dictionary<int, Area>> muniAreaIDs = new Dictionary<int, Dictionary<int, Area>>();
         private Dictionary<int, Dictionary<int, Area>> valgstedMuniAreaIDs = new Dictionary<int, Dictionary<int, Area>>();
         private Dictionary<int, Dictionary<int, Candidate>> candidateIDs = new Dictionary<int, Dictionary<int, Candidate>>();
-        private Dictionary<int, Candidate> candidateIDs2 = new Dictionary<int, Candidate>();
+        private Dictionary<int, Candidate> allCandidateIDs = new Dictionary<int, Candidate>();
         private Dictionary<int, Dictionary<int, Dictionary<int, Candidate>>> muniCandidateIDs = new Dictionary<int, Dictionary<int, Dictionary<int, Candidate>>>();
-        private Dictionary<int, Dictionary<int, Candidate>> muniCandidateIDs2 = new Dictionary<int, Dictionary<int, Candidate>>();
-        private Dictionary<int, Candidate> muniCandidateIDs3 = new Dictionary<int, Candidate>();
+        private Dictionary<int, Dictionary<int, Candidate>> regionMuniCandidateIDs = new Dictionary<int, Dictionary<int, Candidate>>();
+        private Dictionary<int, Candidate> allMuniCandidateIDs = new Dictionary<int, Candidate>();
         private Dictionary<int, int> muniRegionIDs = new Dictionary<int, int>();
         private bool readingFeed;
         private Dictionary<string, int> currentEventIDs = new Dictionary<string, int>();
@@ -203,7 +203,7 @@ namespace dummyReader
             textBoxFlowURL.Text = flowURL;
 
             UpdatePartiColourGrid();
-            UpdateKommmunerGrid();
+            UpdateKommunerGrid();
 
             // The loading worker starts last, after the controls and both grids are populated.
             bgWorkerLoading.RunWorkerAsync();
@@ -425,7 +425,7 @@ namespace dummyReader
         /// <summary>
         /// Same format and failure behaviour as the party grid, read from "kommuner.txt".
         /// </summary>
-        private void UpdateKommmunerGrid()
+        private void UpdateKommunerGrid()
         {
             try
             {
