@@ -20,19 +20,19 @@ namespace dummyReader
 
             HashSet<string> regions = (HashSet<string>)e.Argument;
 
-            string sqlstr = "data source=" + MySQLServer + ";user id=" + MySQLUserid + ";password=" + MySQLPassword + ";database=" + DatabaseName +
+            string connectionString = "data source=" + MySQLServer + ";user id=" + MySQLUserid + ";password=" + MySQLPassword + ";database=" + DatabaseName +
                             ";port=" + MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4";
 
-            using (MySqlConnection DBConnect = new MySqlConnection(sqlstr))
+            using (MySqlConnection dbConn = new MySqlConnection(connectionString))
             {
-                DBConnect.Open();
+                dbConn.Open();
 
                 int eventID = 0;
 
-                using (MySqlCommand query = new MySqlCommand(sqlstr))
+                using (MySqlCommand dbCommand = new MySqlCommand())
                 {
-                    query.CommandType = System.Data.CommandType.Text;
-                    query.Connection = DBConnect;
+                    dbCommand.CommandType = System.Data.CommandType.Text;
+                    dbCommand.Connection = dbConn;
 
                     // Without an event ID for this contest type the worker ends at once and never
                     // polls. The connection is still released by the using blocks.
@@ -48,9 +48,9 @@ namespace dummyReader
                         try
                         {
                             // A connection that dropped in an earlier pass is opened again.
-                            if (DBConnect.State != System.Data.ConnectionState.Open)
+                            if (dbConn.State != System.Data.ConnectionState.Open)
                             {
-                                DBConnect.Open();
+                                dbConn.Open();
                             }
                             // While updates are switched off or no key is set, the loop still
                             // spins once a second, so turning the checkbox on takes effect within
@@ -60,33 +60,33 @@ namespace dummyReader
                                 // Both maps are rebuilt from scratch on every pass, so a contest
                                 // or choice that drops out of the query also drops out of the next
                                 // update.
-                                Dictionary<int, Contest> contestsResults2019 = new Dictionary<int, Contest>();
+                                Dictionary<int, Contest> currentContestIDs = new Dictionary<int, Contest>();
 
-                                Dictionary<int, Contest> contestsResultsOnline = new Dictionary<int, Contest>();
+                                Dictionary<int, Contest> currentPartyContestIDs = new Dictionary<int, Contest>();
 
-                                query.CommandText = string.Format("SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
+                                dbCommand.CommandText = string.Format("SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
                                                                   "CONTEST.ID, CONTEST.datafeedID, CONTEST.pollsReported, CONTEST.datafeedChar, CONTEST.manual, " +
                                                                   "CHOICE.votes2, CONTEST.votes, CONTEST.votesPrevious, CONTEST.votesPercent, CONTEST.votesPercentPrevious " +
                                                                   "FROM elc_choice CHOICE JOIN elc_contest CONTEST ON CONTEST.ID = CHOICE.contestID " +
                                                                   "WHERE CONTEST.eventID={0} AND CONTEST.datafeedID IS NOT NULL AND CHOICE.datafeedID IS NOT NULL", eventID);
-                                using (MySqlDataReader reader = query.ExecuteReader())
+                                using (MySqlDataReader reader = dbCommand.ExecuteReader())
                                 {
 
                                     while (reader.Read())
                                     {
-                                        int personid;
-                                        int muniid;
+                                        int choiceDatafeedID;
+                                        int datafeedID;
 
                                         Contest contest = new Contest();
                                         Choice choice = new Choice();
 
                                         choice.id = reader.GetInt32(0);
-                                        personid = reader.GetInt32(1);
+                                        choiceDatafeedID = reader.GetInt32(1);
                                         choice.votes = reader.GetInt32(2);
                                         choice.elected = reader.GetBoolean(3);
 
                                         contest.id = reader.GetInt32(4);
-                                        muniid = reader.GetInt32(5);
+                                        datafeedID = reader.GetInt32(5);
                                         contest.pollsReported = reader.GetInt32(6);
                                         contest.manual = reader.GetBoolean(8);
 
@@ -95,13 +95,14 @@ namespace dummyReader
                                             choice.votes2 = reader.GetInt32(9);
                                         }
 
-                                        // A null datafeedChar puts the row in the 2019 set, and
-                                        // any value puts it in the online set. Both sets are keyed
-                                        // by the contest's datafeedID, then by the choice's
-                                        // datafeedID, and both are passed to every update call.
+                                        // A null datafeedChar puts the row in the candidate
+                                        // contests, and any value puts it in the party contests
+                                        // ('p'). Both sets are keyed by the contest's datafeedID,
+                                        // then by the choice's datafeedID, and both are passed to
+                                        // every update call.
                                         if (reader.IsDBNull(7))
                                         {
-                                            if (!contestsResults2019.ContainsKey(muniid))
+                                            if (!currentContestIDs.ContainsKey(datafeedID))
                                             {
                                                 // Only the first row seen for a datafeedID stores
                                                 // its Contest object. The vote fields below are set
@@ -110,27 +111,27 @@ namespace dummyReader
                                                 // built for later rows with the same key are
                                                 // dropped, which means the first row's contest
                                                 // totals win.
-                                                contestsResults2019.Add(muniid, contest);
+                                                currentContestIDs.Add(datafeedID, contest);
                                             }
 
                                             // A duplicate choice datafeedID within a contest is
                                             // ignored, so the first row read for that person is
                                             // kept.
-                                            if (!contestsResults2019[muniid].choices.ContainsKey(personid))
+                                            if (!currentContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID))
                                             {
-                                                contestsResults2019[muniid].choices.Add(personid, choice);
+                                                currentContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                                             }
                                         }
                                         else
                                         {
-                                            if (!contestsResultsOnline.ContainsKey(muniid))
+                                            if (!currentPartyContestIDs.ContainsKey(datafeedID))
                                             {
-                                                contestsResultsOnline.Add(muniid, contest);
+                                                currentPartyContestIDs.Add(datafeedID, contest);
                                             }
 
-                                            if (!contestsResultsOnline[muniid].choices.ContainsKey(personid))
+                                            if (!currentPartyContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID))
                                             {
-                                                contestsResultsOnline[muniid].choices.Add(personid, choice);
+                                                currentPartyContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                                             }
                                         }
 
@@ -165,26 +166,26 @@ namespace dummyReader
                                 {
                                     if (regions.Contains(areaIDs[areaid].name))
                                     {
-                                        foreach (int pollid in muniAreaIDs[areaid].Keys)
+                                        foreach (int muniID in muniAreaIDs[areaid].Keys)
                                         {
-                                            // An empty filter list means no filtering: every poll
-                                            // in the area is sent. Once the list has entries, only
-                                            // the listed poll IDs are sent.
-                                            if (muniFilters[areaid].Count <= 0 || muniFilters[areaid].Contains(pollid))
+                                            // An empty filter list means no filtering: every
+                                            // municipality in the region is sent. Once the list has
+                                            // entries, only the listed municipality IDs are sent.
+                                            if (muniFilters[areaid].Count <= 0 || muniFilters[areaid].Contains(muniID))
                                             {
-                                                // A poll without candidate IDs is skipped, but it
-                                                // still gets the cancellation check below.
-                                                if (muniCandidateIDs[areaid].ContainsKey(pollid))
+                                                // A municipality without candidate IDs is skipped,
+                                                // but it still gets the cancellation check below.
+                                                if (muniCandidateIDs[areaid].ContainsKey(muniID))
                                                 {
-                                                    UpdateMuniEvent(DBConnect, query, areaid, pollid, eventID, contestsResults2019, contestsResultsOnline);
+                                                    UpdateMuniEvent(dbConn, dbCommand, areaid, muniID, eventID, currentContestIDs, currentPartyContestIDs);
                                                 }
 
-                                                // Cancellation is checked after each poll, so
-                                                // stopping does not wait for the whole region set to
-                                                // be sent.
+                                                // Cancellation is checked after each municipality,
+                                                // so stopping does not wait for the whole region set
+                                                // to be sent.
                                                 if (bgWorkerMuniEvent.CancellationPending)
                                                 {
-                                                    DBConnect.Close();
+                                                    dbConn.Close();
                                                     return;
                                                 }
                                             }
@@ -197,7 +198,7 @@ namespace dummyReader
                                 {
                                     if (bgWorkerMuniEvent.CancellationPending)
                                     {
-                                        DBConnect.Close();
+                                        dbConn.Close();
                                         return;
                                     }
 
@@ -216,7 +217,7 @@ namespace dummyReader
                         }
                     }
                 }
-                DBConnect.Close();
+                dbConn.Close();
             }
         }
 
@@ -228,21 +229,21 @@ namespace dummyReader
 
             // This holds the region names chosen when the worker was started. They are compared
             // with Area.name.
-            HashSet<string> results = (HashSet<string>)e.Argument;
+            HashSet<string> regions = (HashSet<string>)e.Argument;
 
-            string sqlstr = "data source=" + MySQLServer + ";user id=" + MySQLUserid + ";password=" + MySQLPassword + ";database=" + DatabaseName +
+            string connectionString = "data source=" + MySQLServer + ";user id=" + MySQLUserid + ";password=" + MySQLPassword + ";database=" + DatabaseName +
                             ";port=" + MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4";
 
-            using (MySqlConnection DBConnect = new MySqlConnection(sqlstr))
+            using (MySqlConnection dbConn = new MySqlConnection(connectionString))
             {
-                DBConnect.Open();
+                dbConn.Open();
                 
                 int eventID = 0;
 
-                using (MySqlCommand query = new MySqlCommand(sqlstr))
+                using (MySqlCommand dbCommand = new MySqlCommand())
                 {
-                    query.CommandType = System.Data.CommandType.Text;
-                    query.Connection = DBConnect;
+                    dbCommand.CommandType = System.Data.CommandType.Text;
+                    dbCommand.Connection = dbConn;
 
                     if (!currentEventIDs.TryGetValue(regionValgstederEvent, out eventID))
                     {
@@ -257,38 +258,38 @@ namespace dummyReader
                         try
                         {
                             // A connection that dropped in an earlier pass is opened again.
-                            if (DBConnect.State != System.Data.ConnectionState.Open)
+                            if (dbConn.State != System.Data.ConnectionState.Open)
                             {
-                                DBConnect.Open();
+                                dbConn.Open();
                             }
                             if (updateRegionValgstederEvent && regionKey.Length > 0)
                             {
-                                Dictionary<int, Contest> contestsResults2019 = new Dictionary<int, Contest>();
+                                Dictionary<int, Contest> currentContestIDs = new Dictionary<int, Contest>();
 
-                                Dictionary<int, Contest> contestsResultsOnline = new Dictionary<int, Contest>();
+                                Dictionary<int, Contest> currentPartyContestIDs = new Dictionary<int, Contest>();
 
-                                query.CommandText = string.Format("SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
+                                dbCommand.CommandText = string.Format("SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
                                                                   "CONTEST.ID, CONTEST.datafeedID, CONTEST.pollsReported, CONTEST.datafeedChar, CONTEST.manual, " +
                                                                   "CHOICE.votes2, CONTEST.votes, CONTEST.votesPrevious, CONTEST.votesPercent, CONTEST.votesPercentPrevious " +
                                                                   "FROM elc_choice CHOICE JOIN elc_contest CONTEST ON CONTEST.ID = CHOICE.contestID " +
                                                                   "WHERE CONTEST.eventID={0} AND CONTEST.datafeedID IS NOT NULL AND CHOICE.datafeedID IS NOT NULL", eventID);
-                                using (MySqlDataReader reader = query.ExecuteReader())
+                                using (MySqlDataReader reader = dbCommand.ExecuteReader())
                                 {
                                     while (reader.Read())
                                     {
-                                        int personid;
-                                        int muniid;
+                                        int choiceDatafeedID;
+                                        int datafeedID;
 
                                         Contest contest = new Contest();
                                         Choice choice = new Choice();
 
                                         choice.id = reader.GetInt32(0);
-                                        personid = reader.GetInt32(1);
+                                        choiceDatafeedID = reader.GetInt32(1);
                                         choice.votes = reader.GetInt32(2);
                                         choice.elected = reader.GetBoolean(3);
 
                                         contest.id = reader.GetInt32(4);
-                                        muniid = reader.GetInt32(5);
+                                        datafeedID = reader.GetInt32(5);
                                         contest.pollsReported = reader.GetInt32(6);
                                         contest.manual = reader.GetBoolean(8);
 
@@ -303,26 +304,26 @@ namespace dummyReader
                                         // datafeedID wins.
                                         if (reader.IsDBNull(7))
                                         {
-                                            if (!contestsResults2019.ContainsKey(muniid))
+                                            if (!currentContestIDs.ContainsKey(datafeedID))
                                             {
-                                                contestsResults2019.Add(muniid, contest);
+                                                currentContestIDs.Add(datafeedID, contest);
                                             }
 
-                                            if (!contestsResults2019[muniid].choices.ContainsKey(personid))
+                                            if (!currentContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID))
                                             {
-                                                contestsResults2019[muniid].choices.Add(personid, choice);
+                                                currentContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                                             }
                                         }
                                         else
                                         {
-                                            if (!contestsResultsOnline.ContainsKey(muniid))
+                                            if (!currentPartyContestIDs.ContainsKey(datafeedID))
                                             {
-                                                contestsResultsOnline.Add(muniid, contest);
+                                                currentPartyContestIDs.Add(datafeedID, contest);
                                             }
 
-                                            if (!contestsResultsOnline[muniid].choices.ContainsKey(personid))
+                                            if (!currentPartyContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID))
                                             {
-                                                contestsResultsOnline[muniid].choices.Add(personid, choice);
+                                                currentPartyContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                                             }
                                         }
 
@@ -353,7 +354,7 @@ namespace dummyReader
                                 // can take minutes.
                                 foreach (Area region in areas.Values)
                                 {
-                                    if (results.Contains(region.name))
+                                    if (regions.Contains(region.name))
                                     {
                                         // The lookup is by name, so region names must be unique
                                         // keys in areas and must match the Area's own name.
@@ -363,7 +364,7 @@ namespace dummyReader
                                         // with the 5-second pause after each one.
                                         foreach (Area area in valgstedAreaIDs[areaid].Values)
                                         {
-                                            UpdateRegionValgstederEvent(DBConnect, query, areaid, area.id, eventID, contestsResults2019, contestsResultsOnline);
+                                            UpdateRegionValgstederEvent(dbConn, dbCommand, areaid, area.id, eventID, currentContestIDs, currentPartyContestIDs);
 
                                             // Post sleep for 'sleep'
                                             for (int i = 0; i < sleep; i++)
@@ -373,7 +374,7 @@ namespace dummyReader
                                                 // long passes.
                                                 if (bgWorkerValgstederRegionEvent.CancellationPending)
                                                 {
-                                                    DBConnect.Close();
+                                                    dbConn.Close();
                                                     return;
                                                 }
 
@@ -394,7 +395,7 @@ namespace dummyReader
                         }
                     }
                 }
-                DBConnect.Close();
+                dbConn.Close();
             }
         }
 
@@ -402,21 +403,21 @@ namespace dummyReader
         {
             int sleep = 5;  // seconds between DB queries
 
-            HashSet<string> results = (HashSet<string>)e.Argument;
+            HashSet<string> regions = (HashSet<string>)e.Argument;
 
-            string sqlstr = "data source=" + MySQLServer + ";user id=" + MySQLUserid + ";password=" + MySQLPassword + ";database=" + DatabaseName +
+            string connectionString = "data source=" + MySQLServer + ";user id=" + MySQLUserid + ";password=" + MySQLPassword + ";database=" + DatabaseName +
                             ";port=" + MySQLPort + ";Connect Timeout=30;Default Command Timeout=60;CharSet=utf8mb4";
 
-            using (MySqlConnection DBConnect = new MySqlConnection(sqlstr))
+            using (MySqlConnection dbConn = new MySqlConnection(connectionString))
             {
-                DBConnect.Open();
+                dbConn.Open();
 
                 int eventID = 0;
 
-                using (MySqlCommand query = new MySqlCommand(sqlstr))
+                using (MySqlCommand dbCommand = new MySqlCommand())
                 {
-                    query.CommandType = System.Data.CommandType.Text;
-                    query.Connection = DBConnect;
+                    dbCommand.CommandType = System.Data.CommandType.Text;
+                    dbCommand.Connection = dbConn;
 
                     if (!currentEventIDs.TryGetValue(muniValgstederEvent, out eventID))
                     {
@@ -430,42 +431,42 @@ namespace dummyReader
 
                         // These maps are created before the try, once per loop turn. A failed pass
                         // therefore leaves nothing behind for the next turn.
-                        Dictionary<int, Contest> contestsResults2019 = new Dictionary<int, Contest>();
+                        Dictionary<int, Contest> currentContestIDs = new Dictionary<int, Contest>();
 
-                        Dictionary<int, Contest> contestsResultsOnline = new Dictionary<int, Contest>();
+                        Dictionary<int, Contest> currentPartyContestIDs = new Dictionary<int, Contest>();
                         
                         try
                         {
                             // A connection that dropped in an earlier pass is opened again.
-                            if (DBConnect.State != System.Data.ConnectionState.Open)
+                            if (dbConn.State != System.Data.ConnectionState.Open)
                             {
-                                DBConnect.Open();
+                                dbConn.Open();
                             }
                             // This worker is gated by the municipality key, not by a separate key
                             // of its own.
                             if (updateMuniValgstederEvent && muniKey.Length > 0)
                             {
-                                query.CommandText = string.Format("SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
+                                dbCommand.CommandText = string.Format("SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
                                                                   "CONTEST.ID, CONTEST.datafeedID, CONTEST.pollsReported, CONTEST.datafeedChar, CONTEST.manual, " +
                                                                   "CHOICE.votes2, CONTEST.votes, CONTEST.votesPrevious, CONTEST.votesPercent, CONTEST.votesPercentPrevious " +
                                                                   "FROM elc_choice CHOICE JOIN elc_contest CONTEST ON CONTEST.ID = CHOICE.contestID " +
                                                                   "WHERE CONTEST.eventID={0} AND CONTEST.datafeedID IS NOT NULL AND CHOICE.datafeedID IS NOT NULL", eventID);
-                                using (MySqlDataReader reader = query.ExecuteReader())
+                                using (MySqlDataReader reader = dbCommand.ExecuteReader())
                                 {
                                     while (reader.Read())
                                     {
-                                        int personid;
-                                        int muniid;
+                                        int choiceDatafeedID;
+                                        int datafeedID;
 
                                         Contest contest = new Contest();
                                         Choice choice = new Choice();
 
                                         choice.id = reader.GetInt32(0);
-                                        personid = reader.GetInt32(1);
+                                        choiceDatafeedID = reader.GetInt32(1);
                                         choice.votes = reader.GetInt32(2);
                                         choice.elected = reader.GetBoolean(3);
                                         contest.id = reader.GetInt32(4);
-                                        muniid = reader.GetInt32(5);
+                                        datafeedID = reader.GetInt32(5);
 
                                         contest.pollsReported = reader.GetInt32(6);
                                         contest.manual = reader.GetBoolean(8);
@@ -480,26 +481,26 @@ namespace dummyReader
                                         // row per choice datafeedID wins.
                                         if (reader.IsDBNull(7))
                                         {
-                                            if (!contestsResults2019.ContainsKey(muniid))
+                                            if (!currentContestIDs.ContainsKey(datafeedID))
                                             {
-                                                contestsResults2019.Add(muniid, contest);
+                                                currentContestIDs.Add(datafeedID, contest);
                                             }
 
-                                            if (!contestsResults2019[muniid].choices.ContainsKey(personid))
+                                            if (!currentContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID))
                                             {
-                                                contestsResults2019[muniid].choices.Add(personid, choice);
+                                                currentContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                                             }
                                         }
                                         else
                                         {
-                                            if (!contestsResultsOnline.ContainsKey(muniid))
+                                            if (!currentPartyContestIDs.ContainsKey(datafeedID))
                                             {
-                                                contestsResultsOnline.Add(muniid, contest);
+                                                currentPartyContestIDs.Add(datafeedID, contest);
                                             }
 
-                                            if (!contestsResultsOnline[muniid].choices.ContainsKey(personid))
+                                            if (!currentPartyContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID))
                                             {
-                                                contestsResultsOnline[muniid].choices.Add(personid, choice);
+                                                currentPartyContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                                             }
                                         }
 
@@ -527,27 +528,26 @@ namespace dummyReader
 
                                 foreach (Area region in areas.Values)
                                 {
-                                    if (results.Contains(region.name))
+                                    if (regions.Contains(region.name))
                                     {
                                         int areaid = areas[region.name].id;
 
-                                        // Municipality IDs are used as poll IDs here. The same
-                                        // muniFilters rule applies: an empty list sends every
-                                        // municipality of the region, and a non-empty list sends
-                                        // only the listed ones.
-                                        foreach (int pollid in muniAreaIDs[areaid].Keys)    // municipalities are also polls...
+                                        // The same muniFilters rule applies: an empty list sends
+                                        // every municipality of the region, and a non-empty list
+                                        // sends only the listed ones.
+                                        foreach (int muniID in muniAreaIDs[areaid].Keys)
                                         {
                                             // The filter is looked up by region ID but tested
                                             // against municipality IDs, so filter entries must use
                                             // those IDs.
-                                            if (muniFilters[areaid].Count <= 0 || muniFilters[areaid].Contains(pollid))
+                                            if (muniFilters[areaid].Count <= 0 || muniFilters[areaid].Contains(muniID))
                                             {
-                                                foreach (KeyValuePair<int, Area> area in valgstedMuniAreaIDs[pollid])
+                                                foreach (KeyValuePair<int, Area> area in valgstedMuniAreaIDs[muniID])
                                                 {
                                                     // The call passes the region, the municipality, and
                                                     // the polling place inside that municipality,
                                                     // followed by a 5-second pause.
-                                                    UpdateMuniValgstederEvent(DBConnect, query, areaid, pollid, area.Value.id, eventID, contestsResults2019, contestsResultsOnline);
+                                                    UpdateMuniValgstederEvent(dbConn, dbCommand, areaid, muniID, area.Value.id, eventID, currentContestIDs, currentPartyContestIDs);
 
                                                     // Post sleep for 'sleep'
                                                     for (int i = 0; i < sleep; i++)
@@ -557,7 +557,7 @@ namespace dummyReader
                                                         // in this pass are not sent.
                                                         if (bgWorkerValgstederMuniEvent.CancellationPending)
                                                         {
-                                                            DBConnect.Close();
+                                                            dbConn.Close();
                                                             return;
                                                         }
 
@@ -577,7 +577,7 @@ namespace dummyReader
                         }
                     }
                 }
-                DBConnect.Close();
+                dbConn.Close();
             }
         }
 
