@@ -428,7 +428,7 @@ namespace dummyReader
             this.textBoxRegionKey.Name = "textBoxRegionKey";
             this.textBoxRegionKey.Size = new System.Drawing.Size(100, 20);
             this.textBoxRegionKey.TabIndex = 43;
-            this.textBoxRegionKey.TextChanged += new System.EventHandler(this.textBoxElectionKey_TextChanged);
+            this.textBoxRegionKey.TextChanged += new System.EventHandler(this.textBoxRegionKey_TextChanged);
             // 
             // label11
             // 

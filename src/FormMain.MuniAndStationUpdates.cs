@@ -18,7 +18,7 @@ namespace dummyReader
 {
     public partial class FormMain : sm.Form
     {
-        private void UpdateMuniEvent(MySqlConnection dbConn, MySqlCommand dbCommand, int regionID, int muniID, int eventID, Dictionary<int, Contest> currentContestIDs, Dictionary<int, Contest> currentContestIDs2)
+        private void UpdateMuniEvent(MySqlConnection dbConn, MySqlCommand dbCommand, int regionID, int muniID, int eventID, Dictionary<int, Contest> currentContestIDs, Dictionary<int, Contest> currentPartyContestIDs)
         {
             int pollsReported = 0;
             int votes = 0;
@@ -171,11 +171,11 @@ namespace dummyReader
                     else
                     {
                         int areaID = 0;
-                        int pollsTotal = 1;
+                        int positions = 1;
                         if (muniAreaIDs[regionID].ContainsKey(muniID)) //--> no polls in some municipality is completey normal on election night
                         {
                             Area area = muniAreaIDs[regionID][muniID];
-                            pollsTotal = area.positions;
+                            positions = area.positions;
                             if (!currentAreaIDs.TryGetValue(area.name, out areaID))
                             {
                                 return;
@@ -186,7 +186,7 @@ namespace dummyReader
                         dbCommand.CommandText += "VALUES (100, @pollsReported, @positions, @datafeedID, @eventID, @officeID, @areaID, @votes, @votesPrevious, @votesPercent, @votesPercentPrevious)";
                         dbCommand.Parameters.Clear();
                         dbCommand.Parameters.AddWithValue("@pollsReported", pollsReported);
-                        dbCommand.Parameters.AddWithValue("@positions", pollsTotal);
+                        dbCommand.Parameters.AddWithValue("@positions", positions);
                         dbCommand.Parameters.AddWithValue("@datafeedID", muniID);
                         dbCommand.Parameters.AddWithValue("@eventID", eventID);
                         dbCommand.Parameters.AddWithValue("@officeID", officeID);
@@ -200,12 +200,11 @@ namespace dummyReader
                         contestID = (int)dbCommand.LastInsertedId;
                         foreach (KeyValuePair<int, Candidate> entry in jsonCandidates)
                         {
-                            int choiceVotes = 0;
+                            int dbPartyID = 0;
 
                             if (muniPartyIDs[muniID].ContainsKey(entry.Value.partiID))
                             {
-                                Party party = muniPartyIDs[muniID][entry.Value.partiID];
-                                if (!currentPartyIDs[muniID].TryGetValue(entry.Value.partiID, out choiceVotes))
+                                if (!currentPartyIDs[muniID].TryGetValue(entry.Value.partiID, out dbPartyID))
                                 {
                                     continue;
                                 }
@@ -226,9 +225,9 @@ namespace dummyReader
                         }
                     }
 
-                    //Petitions
+                    //Parties
                     contestID = 0;
-                    if (currentContestIDs2.TryGetValue(muniID, out contest))
+                    if (currentPartyContestIDs.TryGetValue(muniID, out contest))
                     {
                         if (contest.manual) //--> Contest adjusted manually, we need to leave it be
                         {
@@ -266,7 +265,6 @@ namespace dummyReader
                                 {
                                     int jsonVotes = entry.Value.votes;
                                     int jsonSeats = entry.Value.seats;
-                                    double jsonVotesPercent = entry.Value.votesPercent;
 
                                     if (choice.votes != jsonVotes || choice.votes2 != jsonSeats)
                                     {
@@ -285,7 +283,7 @@ namespace dummyReader
                     else
                     {
                         int areaID = 0;
-                        int pollsTotal = muniPartyIDs[muniID].Count;
+                        int positions = muniPartyIDs[muniID].Count;
                         if (muniAreaIDs[regionID].ContainsKey(muniID)) //--> no polls in some municipality is completey normal on election night
                         {
                             Area area = muniAreaIDs[regionID][muniID];
@@ -299,7 +297,7 @@ namespace dummyReader
                         dbCommand.CommandText += "VALUES (100, @pollsReported, @positions, @datafeedID, @eventID, @officeID, @areaID, 'p', @votes, @votesPrevious, @votesPercent, @votesPercentPrevious)";
                         dbCommand.Parameters.Clear();
                         dbCommand.Parameters.AddWithValue("@pollsReported", pollsReported);
-                        dbCommand.Parameters.AddWithValue("@positions", pollsTotal);
+                        dbCommand.Parameters.AddWithValue("@positions", positions);
                         dbCommand.Parameters.AddWithValue("@datafeedID", muniID);
                         dbCommand.Parameters.AddWithValue("@eventID", eventID);
                         dbCommand.Parameters.AddWithValue("@officeID", officePartiID);
@@ -344,7 +342,7 @@ namespace dummyReader
                 ErrorLog.Log(ErrorLogType.DBfeed, $"{instanceName}: UpdateMuniEvent(): {ex.Message}");
             }
         }
-        private void UpdateRegionValgstederEvent(MySqlConnection dbConn, MySqlCommand dbCommand, int regionID, int volgstedID, int eventID, Dictionary<int, Contest> currentContestIDs, Dictionary<int, Contest> currentContestIDs2)
+        private void UpdateRegionValgstederEvent(MySqlConnection dbConn, MySqlCommand dbCommand, int regionID, int valgstedID, int eventID, Dictionary<int, Contest> currentContestIDs, Dictionary<int, Contest> currentPartyContestIDs)
         {
             int pollsReported = 0;
             int votes = 0;
@@ -355,7 +353,7 @@ namespace dummyReader
 
             try
             {
-                string url = String.Format(URL_VALGSTEDER_SUMMARY_RESULTS, feedURL, regionKey, volgstedID);
+                string url = String.Format(URL_VALGSTEDER_SUMMARY_RESULTS, feedURL, regionKey, valgstedID);
                 RestClient restClient = new RestClient(url);
                 restClient.Timeout = 5000;
                 var restRequest = new RestRequest(Method.GET);
@@ -373,7 +371,7 @@ namespace dummyReader
                 votesPercent = (double)jsonObj["votesProcent"];
                 votesPercentPrevious = (double)jsonObj["lastVotesProcent"];
 
-                url = String.Format(URL_VALGSTEDER_PARTI_RESULTS, feedURL, regionKey, volgstedID);
+                url = String.Format(URL_VALGSTEDER_PARTI_RESULTS, feedURL, regionKey, valgstedID);
                 restClient = new RestClient(url);
                 restClient.Timeout = 5000;
                 restRequest = new RestRequest(Method.GET);
@@ -410,9 +408,9 @@ namespace dummyReader
             {
                 using (var trans = dbConn.BeginTransaction())
                 {
-                    //Petitions
+                    //Parties
                     int contestID = 0;
-                    if (currentContestIDs2.TryGetValue(volgstedID, out Contest contest))
+                    if (currentPartyContestIDs.TryGetValue(valgstedID, out Contest contest))
                     {
                         if (contest.manual) //--> Contest adjusted manually, we need to leave it be
                         {
@@ -450,7 +448,6 @@ namespace dummyReader
                                 {
                                     int jsonVotes = entry.Value.votes;
                                     int jsonSeats = entry.Value.seats;
-                                    double jsonVotesPercent = entry.Value.votesPercent;
 
                                     if (choice.votes != jsonVotes || choice.votes2 != jsonSeats)
                                     {
@@ -469,10 +466,10 @@ namespace dummyReader
                     else
                     {
                         int areaID = 0;
-                        int pollsTotal = partyIDs[regionID].Count;
-                        if (valgstedAreaIDs[regionID].ContainsKey(volgstedID)) //--> no polls in some municipality is completey normal on election night
+                        int positions = partyIDs[regionID].Count;
+                        if (valgstedAreaIDs[regionID].ContainsKey(valgstedID)) //--> no polls in some municipality is completey normal on election night
                         {
-                            Area area = valgstedAreaIDs[regionID][volgstedID];
+                            Area area = valgstedAreaIDs[regionID][valgstedID];
                             if (!currentAreaIDs.TryGetValue(area.name, out areaID))
                             {
                                 return;
@@ -483,8 +480,8 @@ namespace dummyReader
                         dbCommand.CommandText += "VALUES (100, @pollsReported, @positions, @datafeedID, @eventID, @officeID, @areaID, 'p', @votes, @votesPrevious, @votesPercent, @votesPercentPrevious)";
                         dbCommand.Parameters.Clear();
                         dbCommand.Parameters.AddWithValue("@pollsReported", pollsReported);
-                        dbCommand.Parameters.AddWithValue("@positions", pollsTotal);
-                        dbCommand.Parameters.AddWithValue("@datafeedID", volgstedID);
+                        dbCommand.Parameters.AddWithValue("@positions", positions);
+                        dbCommand.Parameters.AddWithValue("@datafeedID", valgstedID);
                         dbCommand.Parameters.AddWithValue("@eventID", eventID);
                         dbCommand.Parameters.AddWithValue("@officeID", officePartiID);
                         dbCommand.Parameters.AddWithValue("@areaID", areaID);

@@ -14,14 +14,14 @@ namespace dummyReader
         /// Brings one region's figures for one event into the results database. The feed is read in
         /// full first and the database is written only afterwards, so a failed or partial read
         /// never leaves half-updated rows. currentContestIDs holds the existing candidate contests
-        /// by feed region id, and currentContestIDs2 holds the party-summary contests.
+        /// by feed region id, and currentPartyContestIDs holds the party-summary contests.
         /// </summary>
         private void UpdateRegionEvent(MySqlConnection dbConn,
                                        MySqlCommand dbCommand,
                                        int regionID,
                                        int eventID,
                                        Dictionary<int, Contest> currentContestIDs,
-                                       Dictionary<int, Contest> currentContestIDs2
+                                       Dictionary<int, Contest> currentPartyContestIDs
                                        )
         {
             int pollsReported = 0;
@@ -127,19 +127,19 @@ namespace dummyReader
                 {
                     JObject itemData = (JObject)item;
 
-                    PartySummary on = new PartySummary();
+                    PartySummary partySummary = new PartySummary();
 
-                    on.id = (int)itemData["id"];
-                    on.votes = (int)itemData["votesGiven"];
-                    on.votesPrevious = (int)itemData["lastVotesGiven"];
-                    on.seats = (int)itemData["seats"];
-                    on.seatsPrevious = (int)itemData["lastSeats"];
-                    on.votesPercent = (double)itemData["votesProcent"];
-                    on.votesPercentPrevious = (double)itemData["lastVotesProcent"];
+                    partySummary.id = (int)itemData["id"];
+                    partySummary.votes = (int)itemData["votesGiven"];
+                    partySummary.votesPrevious = (int)itemData["lastVotesGiven"];
+                    partySummary.seats = (int)itemData["seats"];
+                    partySummary.seatsPrevious = (int)itemData["lastSeats"];
+                    partySummary.votesPercent = (double)itemData["votesProcent"];
+                    partySummary.votesPercentPrevious = (double)itemData["lastVotesProcent"];
 
                     // Add throws on a duplicate party id. That aborts the whole region through
                     // the catch below, and nothing is written.
-                    dictPartySummary.Add(on.id, on);
+                    dictPartySummary.Add(partySummary.id, partySummary);
                 }
             }
             catch (Exception e)
@@ -279,8 +279,6 @@ namespace dummyReader
                             // A candidate whose party is known but has no database id is skipped.
                             if (partyIDs[regionID].ContainsKey(candidateKVP.Value.partiID))
                             {
-                                Party party = partyIDs[regionID][candidateKVP.Value.partiID];
-
                                 if (!currentPartyIDs[regionID].TryGetValue(candidateKVP.Value.partiID, out dbPartyID))
                                 {
                                     continue;
@@ -308,7 +306,7 @@ namespace dummyReader
                     contestID = 0;
                     // From here the same steps run again for the party contest, which is a
                     // separate contest row for the same region.
-                    if (currentContestIDs2.TryGetValue(regionID, out contest))
+                    if (currentPartyContestIDs.TryGetValue(regionID, out contest))
                     {
                         if (!contest.manual)
                         {

@@ -28,15 +28,15 @@ namespace dummyReader {
                                            MySqlCommand        dbCommand,
                                            int                 regionID,
                                            int                 muniID,
-                                           int                 volgstedID,
+                                           int                 valgstedID,
                                            int                 eventID,
                                            Dictionary<int, Contest> currentContestIDs,
-                                           Dictionary<int, Contest> currentContestIDs2) {
+                                           Dictionary<int, Contest> currentPartyContestIDs) {
       int pollsReported = 0, votes = 0, votesPrevious = 0;
       double votesPercent = 0, votesPercentPrevious = 0;
       Dictionary<int, PartySummary> parties = new Dictionary<int, PartySummary>();
       try {
-        string URL = string.Format(URL_VALGSTEDER_SUMMARY_RESULTS, feedURL, muniKey, volgstedID);
+        string URL = string.Format(URL_VALGSTEDER_SUMMARY_RESULTS, feedURL, muniKey, valgstedID);
         RestClient client = new RestClient(URL);
         client.Timeout = 5000;
         RestRequest request = new RestRequest(Method.GET);
@@ -58,7 +58,7 @@ namespace dummyReader {
           votesPercentPrevious = (double)(evt["lastVotesProcent"]);
         }
 
-        URL = string.Format(URL_VALGSTEDER_PARTI_RESULTS, feedURL, muniKey, volgstedID);
+        URL = string.Format(URL_VALGSTEDER_PARTI_RESULTS, feedURL, muniKey, valgstedID);
         client = new RestClient(URL);
         client.Timeout = 5000;
         request = new RestRequest(Method.GET);
@@ -94,7 +94,7 @@ namespace dummyReader {
       try {
         using (MySqlTransaction tr = dbConn.BeginTransaction()) {
           int contestID = 0;
-          if (currentContestIDs2.TryGetValue(volgstedID, out Contest c)) {
+          if (currentPartyContestIDs.TryGetValue(valgstedID, out Contest c)) {
             // Contests flagged manual are left as they are, so operator-entered figures are not
             // overwritten by the feed.
             if (c.manual == false) {
@@ -126,14 +126,14 @@ namespace dummyReader {
                 // Parties that have no choice row under this contest are ignored here. Choices are
                 // only created in the insert path below.
                 if (c.choices.TryGetValue(p.Key, out Choice choice)) {
-                  int votes2 = p.Value.votes;
-                  int votes3 = p.Value.seats;
+                  int newVotes = p.Value.votes;
+                  int newSeats = p.Value.seats;
                   // Seats are stored in votes2. The percentage is only written when votes or seats
                   // changed, so a percentage-only change is not picked up.
-                  if (choice.votes != votes2 || choice.votes2 != votes3) {
+                  if (choice.votes != newVotes || choice.votes2 != newSeats) {
                     dbCommand.CommandText = "UPDATE elc_choice SET votes=@votes, votes2=@votes2, votesPercent=@votesPercent WHERE ID=@id";
                     dbCommand.Parameters.Clear();
-                    dbCommand.Parameters.AddWithValue("@votes", votes2);
+                    dbCommand.Parameters.AddWithValue("@votes", newVotes);
                     dbCommand.Parameters.AddWithValue("@votes2", p.Value.seats);
                     dbCommand.Parameters.AddWithValue("@votesPercent", p.Value.votesPercent);
                     dbCommand.Parameters.AddWithValue("@id", choice.id);
@@ -146,11 +146,11 @@ namespace dummyReader {
           else {
             // The contest positions count is the number of parties configured for the
             // municipality, not the number the feed returned.
-            int areaID = 0, offices = muniPartyIDs[muniID].Count;
+            int areaID = 0, positions = muniPartyIDs[muniID].Count;
             // If the station maps to an area whose name is unknown to the database, the station is
             // skipped. A station with no mapping at all is inserted with areaID 0.
-            if (valgstedMuniAreaIDs[muniID].ContainsKey(volgstedID)) {
-              Area a = valgstedMuniAreaIDs[muniID][volgstedID];
+            if (valgstedMuniAreaIDs[muniID].ContainsKey(valgstedID)) {
+              Area a = valgstedMuniAreaIDs[muniID][valgstedID];
               if (currentAreaIDs.TryGetValue(a.name, out areaID) == false)
                 return;
             }
@@ -160,8 +160,8 @@ namespace dummyReader {
             dbCommand.CommandText += "VALUES (100, @pollsReported, @positions, @datafeedID, @eventID, @officeID, @areaID, 'p', @votes, @votesPrevious, @votesPercent, @votesPercentPrevious)";
             dbCommand.Parameters.Clear();
             dbCommand.Parameters.AddWithValue("@pollsReported", pollsReported);
-            dbCommand.Parameters.AddWithValue("@positions", offices);
-            dbCommand.Parameters.AddWithValue("@datafeedID", volgstedID);
+            dbCommand.Parameters.AddWithValue("@positions", positions);
+            dbCommand.Parameters.AddWithValue("@datafeedID", valgstedID);
             dbCommand.Parameters.AddWithValue("@eventID", eventID);
             dbCommand.Parameters.AddWithValue("@officeID", officePartiID);
             dbCommand.Parameters.AddWithValue("@areaID", areaID);
@@ -389,7 +389,7 @@ namespace dummyReader {
         feedURL = textBoxFeedURL.Text;
     }
 
-    private void textBoxElectionKey_TextChanged(object sender, EventArgs e) {
+    private void textBoxRegionKey_TextChanged(object sender, EventArgs e) {
       if (ignoreEvents == false)
         regionKey = textBoxRegionKey.Text;
     }
@@ -474,9 +474,7 @@ namespace dummyReader {
       using (MySqlConnection dbConn = new MySqlConnection(connectionString)) {
         dbConn.Open();
         int eventID = 0;
-        // The command is given the connection string as its text, but it is replaced before every
-        // execution.
-        using (MySqlCommand dbCommand = new MySqlCommand(connectionString)) {
+        using (MySqlCommand dbCommand = new MySqlCommand()) {
           dbCommand.CommandType = CommandType.Text;
           dbCommand.Connection = dbConn;
 
@@ -495,7 +493,7 @@ namespace dummyReader {
                 dbConn.Open();
               if (updateRegionEvent && (regionKey.Length > 0)) {
                 Dictionary<int, Contest> datafeedIDContestIDs = new Dictionary<int, Contest>();
-                Dictionary<int, Contest> datafeedIDContestIDs2 = new Dictionary<int, Contest>();
+                Dictionary<int, Contest> datafeedIDPartyContestIDs = new Dictionary<int, Contest>();
                 // Rows with a NULL contest or choice datafeedID are excluded, so manually created
                 // rows are never loaded or matched against feed IDs.
                 dbCommand.CommandText = "SELECT CHOICE.ID, CHOICE.datafeedID, CHOICE.votes, CHOICE.elected, " +
@@ -510,7 +508,7 @@ namespace dummyReader {
                     Contest c = new Contest();
                     Choice choice = new Choice();
                     choice.id = dbReader.GetInt32(0);
-                    int partyDatafeedID = dbReader.GetInt32(1);
+                    int choiceDatafeedID = dbReader.GetInt32(1);
                     choice.votes = dbReader.GetInt32(2);
                     choice.elected = dbReader.GetBoolean(3);
                     c.id = dbReader.GetInt32(4);
@@ -528,14 +526,14 @@ namespace dummyReader {
                       // it.
                       if (datafeedIDContestIDs.ContainsKey(datafeedID) == false)
                         datafeedIDContestIDs.Add(datafeedID, c);
-                      if (datafeedIDContestIDs[datafeedID].choices.ContainsKey(partyDatafeedID) == false)
-                        datafeedIDContestIDs[datafeedID].choices.Add(partyDatafeedID, choice);
+                      if (datafeedIDContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID) == false)
+                        datafeedIDContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                     }
                     else {
-                      if (datafeedIDContestIDs2.ContainsKey(datafeedID) == false)
-                        datafeedIDContestIDs2.Add(datafeedID, c);
-                      if (datafeedIDContestIDs2[datafeedID].choices.ContainsKey(partyDatafeedID) == false)
-                        datafeedIDContestIDs2[datafeedID].choices.Add(partyDatafeedID, choice);
+                      if (datafeedIDPartyContestIDs.ContainsKey(datafeedID) == false)
+                        datafeedIDPartyContestIDs.Add(datafeedID, c);
+                      if (datafeedIDPartyContestIDs[datafeedID].choices.ContainsKey(choiceDatafeedID) == false)
+                        datafeedIDPartyContestIDs[datafeedID].choices.Add(choiceDatafeedID, choice);
                     }
                     // These contest totals are set on the local instance after it may already have
                     // been skipped as a duplicate. Only the first row's Contest object is kept in
@@ -552,8 +550,8 @@ namespace dummyReader {
                 }
                 foreach (Area a in areas.Values) {
                   if (optionsFilters.Contains(a.name)) {
-                    int areaID1 = areas[a.name].id;
-                    UpdateRegionEvent(dbConn, dbCommand, areaID1, eventID, datafeedIDContestIDs, datafeedIDContestIDs2);
+                    int areaID = areas[a.name].id;
+                    UpdateRegionEvent(dbConn, dbCommand, areaID, eventID, datafeedIDContestIDs, datafeedIDPartyContestIDs);
                     if (bgWorkerRegionEvent.CancellationPending) {
                       dbConn.Close();
                       return;
