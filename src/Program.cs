@@ -12,7 +12,6 @@ namespace dummyReader {
     private static void Main() {
       Application.EnableVisualStyles();
       Application.SetCompatibleTextRenderingDefault(false);
-      Application.EnableVisualStyles();
       // The log has to be set up before the try block, because the catch below writes startup
       // failures to it.
       BLSoft.ErrorLog.Init("TV2LocalElectionsReader.log", "--- SELDENOR Local Elections Reader");

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace dummyReader.Tests
 {
-    /// <summary>Start, the database checks and closing (the build issue's jobs).</summary>
+    /// <summary>Start, the database checks and closing.</summary>
     public class StartTests : IDisposable
     {
         private const string LogFile = "TV2LocalElectionsReader.log";
